@@ -1,0 +1,12 @@
+namespace ZusiZugvorbereiter.Data
+{
+    /// <summary>
+    /// Chooses how the simulator connection address is found.
+    /// </summary>
+    public enum ZusiConfigurationMode
+    {
+        LocalHost,
+        AutoDetect,
+        Manual
+    }
+}

@@ -1,0 +1,25 @@
+using System.Windows;
+using iText.Kernel.Events;
+using iText.Kernel.Geom;
+using iText.Kernel.Pdf;
+using iText.Kernel.Pdf.Canvas;
+using iText.Layout;
+using iText.Layout.Element;
+using iText.Layout.Properties;
+
+namespace ZusiZugvorbereiter.Helper
+{
+    /// <summary>
+    /// Raised after a PDF file has been written.
+    /// </summary>
+    public delegate void PdfCreatedEventHandler(object sender, PdfCreatedEventArgs e);
+
+    internal interface IPdfDocument
+    {
+        /// <summary>
+        /// Subscribe before calling CreatePdfDocument, or the notification for that run is missed.
+        /// </summary>
+        event PdfCreatedEventHandler PdfCreated;
+        void CreatePdfDocument();
+    }
+}
