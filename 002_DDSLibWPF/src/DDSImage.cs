@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using DDSLib.Pfim;
+using Pfim;
 
 namespace DDSLib.WPF;
 
@@ -144,7 +144,10 @@ public class DDSImage : BitmapSource, ISupportInitialize
 		bool useCurrentValue,
 		bool willBeFrozen)
 	{
-		throw new NotImplementedException(nameof(CopyCore));
+		_uriSource = original._uriSource;
+		_image = original._image;
+		_buffer = original._buffer;
+		_readonly = original._readonly;
 	}
 
 	private void LoadImage()
@@ -166,14 +169,16 @@ public class DDSImage : BitmapSource, ISupportInitialize
 			// Four bytes per pixel; a 2x2 image of 12 source bytes becomes 16 bytes here.
 			_buffer = new byte[PixelWidth * PixelHeight * 4];
 
-			var extent = _image.Data.Length / 3;
-
 			// Each 3-byte pixel is copied as is and then given an opaque alpha of 255, so the
-			// output matches the Bgra32 format reported by Format.
-			for (int di = 0, si = 0, bi = 0; di < extent; di++, si += 3, bi += 4)
+			// output matches the Bgra32 format reported by Format. Rows are walked by Stride, so
+			// padding and appended mip maps are skipped.
+			for (int y = 0, bi = 0; y < PixelHeight; y++)
 			{
-				Array.Copy(_image.Data, si, _buffer, bi, 3);
-				_buffer[bi + 3] = 255;
+				for (int x = 0, si = y * _image.Stride; x < PixelWidth; x++, si += 3, bi += 4)
+				{
+					Array.Copy(_image.Data, si, _buffer, bi, 3);
+					_buffer[bi + 3] = 255;
+				}
 			}
 		}
 		else

@@ -19,6 +19,8 @@ namespace Solnetro.ControlsKit
         }
     }
 
+    public delegate void OpenMRUEventHandler(object sender, OpenMRUEventArgs e);
+
     /// <summary>
     /// Menu item whose children are recent paths. Each child's CommandParameter holds the full path
     /// and serves as its identity for lookup and removal, compared case-insensitively.
