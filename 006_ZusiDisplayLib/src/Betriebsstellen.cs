@@ -79,6 +79,11 @@ namespace ZusiDisplayLib
             }
 
             /// <summary>
+            /// The stored key that matches the given one ignoring case.
+            /// </summary>
+            public string KeyOf(string key) => Keys.First(k => new CaseInsensitiveStringEqualityComparer().Equals(k, key));
+
+            /// <summary>
             /// True when any entry already uses exactly this abbreviation; case matters.
             /// </summary>
             public bool ContainsValue(string abbr)
@@ -160,7 +165,7 @@ namespace ZusiDisplayLib
         {
             if (_catalogue.ContainsKey(bst, true))
             {
-                _catalogue[bst].FplName = fplName;
+                _catalogue[_catalogue.KeyOf(bst)].FplName = fplName;
                 _dirty = true;
             }
         }
@@ -178,7 +183,7 @@ namespace ZusiDisplayLib
             if (!string.IsNullOrEmpty(stationName))
             {
                 if (_catalogue.ContainsKey(stationName, true))
-                    return _catalogue[stationName].Abbreviation;
+                    return _catalogue[_catalogue.KeyOf(stationName)].Abbreviation;
             }
 
             return defaultValue;
@@ -220,7 +225,7 @@ namespace ZusiDisplayLib
             if (!string.IsNullOrEmpty(name))
             {
                 if (_catalogue.ContainsKey(name, true))
-                    return _catalogue[name];
+                    return _catalogue[_catalogue.KeyOf(name)];
 
                 try
                 {
@@ -235,7 +240,7 @@ namespace ZusiDisplayLib
 
                 bstName = name.StripPostfix("Hp");
                 if (_catalogue.ContainsKey(bstName, true))
-                    return _catalogue[bstName];
+                    return _catalogue[_catalogue.KeyOf(bstName)];
             }
             return null;
         }
@@ -267,7 +272,7 @@ namespace ZusiDisplayLib
         {
             if (_catalogue.ContainsKey(bst, true))
             {
-                _catalogue.Remove(bst);
+                _catalogue.Remove(_catalogue.KeyOf(bst));
                 if ((_dirty = _catalogue.Dirty) == true)
                     SetNames();
 
