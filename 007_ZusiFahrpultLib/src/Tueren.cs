@@ -562,13 +562,13 @@ namespace ZusiFahrpultLib
 
 		private void SetDoorSystem()
 		{
-			// A null or empty Bauart gives NotAvailable without writing a log entry.
-			var ds = DoorSystem.NotAvailable;
+			// A null or empty Bauart gives None without writing a log entry.
+			var ds = DoorSystem.None;
 
 			if (!string.IsNullOrEmpty(this._bauart))
 			{
 				// The comparison below is exact and case-sensitive after trimming. Any deviation
-				// in spelling maps to NotAvailable.
+				// in spelling maps to None.
 				var bauart = this._bauart.StripPrefix("Türsystem").Trim();
 
 				ds = bauart switch
@@ -579,13 +579,13 @@ namespace ZusiFahrpultLib
 					"SST" => DoorSystem.SST,
 					"TAV" => DoorSystem.TAV,
 					"UIC WTB" => DoorSystem.UIC_WTB,
-					"S-Bahn" => DoorSystem.S_Bahn,
-					_ => DoorSystem.NotAvailable,
+					"S-Bahn" => DoorSystem.SBahn,
+					_ => DoorSystem.None,
 				};
 
 				// Only a non-empty but unrecognised name is logged. Because the caller invokes
 				// this only when the text changes, each new unknown name is logged once.
-				if (ds == DoorSystem.NotAvailable)
+				if (ds == DoorSystem.None)
 				{
 					Log.WarnFormat("unkown door system: {0}", this._bauart);
 				}

@@ -117,7 +117,7 @@ namespace ZusiFahrpultLib
         BrakeSetting GetEffectiveBrakeSetting()
         {
             BrakeSetting setting;
-            if (TrainType == TrainType.Personenzug)
+            if (TrainType == TrainType.Passenger)
             {
                 // For passenger trains, the highest setting of any vehicle applies unchanged.
                 setting = _fahrzeuge.Select(f => f.HighestBrakeSetting).Max();
