@@ -224,12 +224,12 @@ namespace ZusiFahrpultLib
                     .Select(abs => abs.BrakeSetting);
 
                 // Only effective settings whose numeric value lies between 1 and 5 inclusive are
-                // counted. If none qualify, the result falls back to SchnellbremsungMitBefuellung.
+                // counted. If none qualify, the result falls back to Unknown.
                 // This field is also written directly, so HighestBrakeSetting raises no change
                 // notification. For example, effective settings 2 and 4 give 4.
                 _highestBrakeSetting = highestBrakeSettings.Any()
                     ? highestBrakeSettings.Max()
-                    : BrakeSetting.SchnellbremsungMitBefuellung;
+                    : BrakeSetting.Unknown;
             }
         }
 
@@ -498,9 +498,7 @@ namespace ZusiFahrpultLib
                 if (_hll != value)
                 {
                     _hll = value;
-                    // The notification uses the name "Hll" rather than nameof(HasHll), so bindings
-                    // on HasHll do not see this event.
-                    OnPropertyChanged("Hll");
+                    OnPropertyChanged(nameof(HasHll));
                 }
             }
         }

@@ -13,6 +13,10 @@ namespace ZusiFahrpultLib.ATC
     private static readonly ZusiRemoteID _uidETCSSettings = new ZusiRemoteID(new int[] { 2, 10, 101, 4 });
     private static readonly ZusiRemoteID _uidETCSRunningData = new ZusiRemoteID(new int[] { 2, 10, 101, 5 });
 
+    public AtcETCS()
+      : base(new AtcETCSSettings(), new AtcETCSRunningData())
+    { }
+
     public AtcETCS(string bauart, IEnumerable<ZusiRemoteControlNode> nodes) : base(bauart)
     {
       // Only the messages that contain the given path are passed on, and each one passes just that

@@ -318,7 +318,7 @@ namespace ZusiFahrpultLib.ATC
                             // A new AtcSystemIndex is built from the node on every update that
                             // carries node 3. The setter's inequality test decides whether a
                             // change is reported.
-                            OldSystemInfo = new(n);
+                            OldSystemInfo = CreateFromSource<AtcSystemIndex>(n);
                         }
                     }
                     else

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using log4net;
 using ZusiFahrpultLib.ATC;
-using ZusiFahrpultLib.Exceptions;
 using ZusiKlassenLib.Buchfahrplan;
 
 namespace ZusiFahrpultLib.ZusiRemote

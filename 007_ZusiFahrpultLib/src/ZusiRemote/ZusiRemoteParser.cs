@@ -80,9 +80,13 @@ namespace ZusiFahrpultLib.ZusiRemote
           _ = _dataStream.Read(buffer, 0, len);
           _dataStream.Reset();
           _dataStream.Write(buffer, 0, len);
+          _dataSizeTotal = len;
         }
         else
+        {
           _dataStream.Reset();
+          _dataSizeTotal = 0;
+        }
       }
       else
       {
@@ -92,6 +96,7 @@ namespace ZusiFahrpultLib.ZusiRemote
         {
           _log.WarnFormat("input stream capacity has reached the paint threshold of {0} MB", (1 << 20) >> 20);
           _dataStream.Reset();
+          _dataSizeTotal = 0;
         }
         else
           _ = _dataStream.Seek(_dataSizeTotal, SeekOrigin.Begin);

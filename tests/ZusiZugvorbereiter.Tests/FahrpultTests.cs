@@ -1,0 +1,118 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Xunit;
+using ZusiFahrpultLib;
+using ZusiFahrpultLib.ZusiRemote;
+using ZusiKlassenLib.Buchfahrplan;
+using ZusiKlassenLib.Fahrplan;
+using static ZusiZugvorbereiter.Tests.Messages;
+
+namespace ZusiZugvorbereiter.Tests
+{
+    public class FahrpultTests
+    {
+        static List<ZusiRemoteControlNode> ParseAll(ZusiRemoteParser parser)
+        {
+            var nodes = new List<ZusiRemoteControlNode>();
+            while (true)
+            {
+                parser.BeginParse();
+                if (parser.TryParse() == 0)
+                {
+                    parser.EndParse(false);
+                    return nodes;
+                }
+                nodes.Add(parser.Parse());
+                parser.EndParse(true);
+            }
+        }
+
+        [Fact]
+        public void MessagesAppendedInPiecesComeOutOneByOne()
+        {
+            byte[] data = Bytes(ProgData("1", "<Zusi/>"), ProgData("22", "<Zusi/>"), ProgData("333", "<Zusi/>"), ProgData("4444", "<Zusi/>"));
+            using var parser = new ZusiRemoteParser();
+            var nodes = new List<ZusiRemoteControlNode>();
+            for (int i = 0; i < data.Length; i += 29)
+            {
+                parser.Append(data, i, System.Math.Min(29, data.Length - i));
+                nodes.AddRange(ParseAll(parser));
+            }
+            Assert.Equal(new[] { "1", "22", "333", "4444" },
+                nodes.Select(n => (string)new ProgData(n).Values.Single(v => v.ID == ZProgID.Zugnummer).Value));
+        }
+
+        [Fact]
+        public void FtdMessageGivesTrainDoorsSifaAndEmergencyBrake()
+        {
+            var msg = Zugverband(1,
+                Vehicle(@"RollingStock\Test\Lok.fzg", "BR 101", 87000f, 19.1f, 4, (BrakeSetting.P, 65000f, false), (BrakeSetting.R, 120000f, true)),
+                Vehicle(@"RollingStock\Test\Wagen.fzg", "Bpmz", 45000f, 26.4f, 4, (BrakeSetting.R, 70000f, true)));
+            var ftd = (ZusiRemoteControlNode)msg.Children.Single();
+            ftd.AddChild(Node((int)ZFtdID.StatusTueren, Text(1, "TB0"), Attr(2, (byte)StatusTuer.Offen)));
+            ftd.AddChild(Node((int)ZFtdID.StatusSifa, Text(1, "Sifa 86"), Attr(2, (byte)1), Attr(3, (byte)StatusSifaHupe.Warnung)));
+            ftd.AddChild(Node((int)ZFtdID.StatusNotbremssystem, Text(1, "NBÜ 2004"), Attr(2, (byte)StatusNotbremssystem.NBUEbereit)));
+            using var parser = new ZusiRemoteParser();
+            byte[] data = Bytes(msg);
+            parser.Append(data, 0, data.Length);
+            var values = new FtdData(ParseAll(parser).Single()).Values.ToDictionary(v => v.ID, v => v.Value);
+
+            var train = new Zugverband();
+            train.Update((IUpdateable)values[ZFtdID.StatusZugverband]);
+            Assert.Equal(TrainType.Passenger, train.TrainType);
+            Assert.Equal(2, train.Fahrzeuge.Count);
+            FahrzeugDaten loco = train.Fahrzeuge[0];
+            Assert.Equal((@"RollingStock\Test\Lok.fzg", "BR 101 test", "BR 101"), (loco.VehicleFile, loco.Description, loco.Gattung));
+            Assert.Equal((87000f, 19.1f, 4), (loco.MassTotal, loco.Length, (int)loco.CountAxels));
+            Assert.Equal(new[] { (BrakeSetting.P, 65000f, false), (BrakeSetting.R, 120000f, true) },
+                loco.AvailableBrakeSettings.Select(b => (b.BrakeSetting, b.BrakeWeight, b.Effective)));
+            Assert.Equal(BrakeSetting.R, train.EffectiveBrakeSetting);
+
+            var doors = new Tueren();
+            doors.Update((IUpdateable)values[ZFtdID.StatusTueren]);
+            Assert.Equal((ZusiKlassenLib.Vehicle.DoorSystem.TB0, StatusTuer.Offen), (doors.DoorSystem, doors.StatusLinks));
+            var sifa = new Sifa();
+            sifa.Update((IUpdateable)values[ZFtdID.StatusSifa]);
+            Assert.Equal(("Sifa 86", true, StatusSifaHupe.Warnung), (sifa.Bauart, sifa.Leuchtmelder, sifa.Hupe));
+            var nb = new Notbremssystem();
+            nb.Update((IUpdateable)values[ZFtdID.StatusNotbremssystem]);
+            Assert.Equal(StatusNotbremssystem.NBUEbereit, nb.Status);
+        }
+
+        [Fact]
+        public void ProgDataGivesTrainNumberAndTimetable()
+        {
+            using var parser = new ZusiRemoteParser();
+            byte[] data = Bytes(ProgData("4711_2", @"<Zusi><Buchfahrplan Gattung=""RE"" Nummer=""4711"" Bremsh=""120"" /></Zusi>"));
+            parser.Append(data, 0, data.Length);
+            var values = new ProgData(ParseAll(parser).Single()).Values.ToList();
+            Assert.Equal("4711_2", values.Single(v => v.ID == ZProgID.Zugnummer).Value);
+            var bfp = (Buchfahrplan)values.Single(v => v.ID == ZProgID.Buchfahrplan).Value;
+            Assert.Equal(("RE", "4711", 120), (bfp.Gattung, bfp.Number, bfp.BremsH));
+        }
+
+        [Fact]
+        public void OperationGivesKeyboardCommand()
+        {
+            var sent = new KeyboardCommand(KbdAssignment.Fahrschalter, KbdAction.Absolute, 3, 0.5f, KbdCommand.FahrschalterAufDown);
+            using var parser = new ZusiRemoteParser();
+            byte[] data = Bytes(Node(2, Node(0x0B, sent.ToNode())));
+            parser.Append(data, 0, data.Length);
+            var cmd = (KeyboardCommand)new Operation(ParseAll(parser).Single()).Operations.Single();
+            Assert.Equal((KbdAssignment.Fahrschalter, KbdCommand.FahrschalterAufDown, KbdAction.Absolute, (short)3, 0.5f),
+                (cmd.Assignment, cmd.Command, cmd.Action, cmd.Position, cmd.Value));
+        }
+
+        [Fact]
+        public void RecordedMessageFileIsLoaded()
+        {
+            string file = TestData.TempFile("dump.bin");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllBytes(file, Bytes(ProgData("9", "<Zusi/>"), ProgData("10", "<Zusi/>")));
+            using var parser = ZusiRemoteParser.Load(file);
+            Assert.Equal(2, ParseAll(parser).Count);
+            Assert.Throws<FileNotFoundException>(() => ZusiRemoteParser.Load(file + ".fehlt"));
+        }
+    }
+}
