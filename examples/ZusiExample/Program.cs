@@ -24,7 +24,7 @@ namespace ZusiExample
             zusi.Port = int.Parse(args[1]);
             zusi.ClientName = "ZusiExample";
             var arrived = new ManualResetEventSlim();
-            zusi.DataChanged += (s, e) => { if (zusi.TrainNumber != null && zusi.Buchfahrplan != null && zusi.Zugverband.Fahrzeuge.Count > 0) arrived.Set(); };
+            zusi.DataChanged += (s, e) => { if (zusi.TrainNumber != null && zusi.Buchfahrplan != null && zusi.Zugverband != null) arrived.Set(); };
 
             int state = zusi.UpdateConnectionState().Result;
             Console.WriteLine($"connection to {ZusiConnectionServices.Instance.CurrentService.Info}: state {state}");
@@ -32,7 +32,9 @@ namespace ZusiExample
                 return 1;
 
             Console.WriteLine($"train number: {zusi.TrainNumber}");
-            foreach (var f in zusi.Zugverband.Fahrzeuge)
+            var train = new Zugverband();
+            train.Update(zusi.Zugverband);
+            foreach (var f in train.Fahrzeuge)
                 Console.WriteLine($"vehicle: {f.Gattung} {f.Description}, {f.MassTotal / 1000:0.#} t, {f.Length:0.#} m, {f.CountAxels} axles");
             var bfp = zusi.Buchfahrplan;
             Console.WriteLine($"timetable: {bfp.Gattung} {bfp.Number}, {bfp.Zuglauf}, start {bfp.GetStartTime()}, {bfp.MaxSpeed * 3.6:0} km/h, BrH {bfp.BremsH}");

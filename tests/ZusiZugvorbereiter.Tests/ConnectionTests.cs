@@ -42,13 +42,15 @@ namespace ZusiZugvorbereiter.Tests
             using var _ = standIn;
             var service = new ZusiService { Host = "127.0.0.1", Port = standIn.Port };
             var arrived = new SemaphoreSlim(0);
-            service.DataChanged += (s, e) => { if (service.TrainNumber != null && service.Buchfahrplan != null && service.Zugverband.Fahrzeuge.Count == 2) arrived.Release(); };
+            service.DataChanged += (s, e) => { if (service.TrainNumber != null && service.Buchfahrplan != null && service.Zugverband != null) arrived.Release(); };
 
             Assert.Equal(DataSourceConnection.CONN_ACTIVE, await service.UpdateConnectionState());
             Assert.True(await arrived.WaitAsync(TimeSpan.FromSeconds(5)));
             Assert.Equal("45011_3", service.TrainNumber);
-            Assert.Equal(new[] { "185", "Eanos" }, service.Zugverband.Fahrzeuge.Select(f => f.Gattung));
-            Assert.Equal(15.7f, service.Zugverband.Fahrzeuge[1].Length);
+            var train = new Zugverband();
+            train.Update(service.Zugverband);
+            Assert.Equal(new[] { "185", "Eanos" }, train.Fahrzeuge.Select(f => f.Gattung));
+            Assert.Equal(15.7f, train.Fahrzeuge[1].Length);
             Assert.Equal(("Dgz", "45011", 65), (service.Buchfahrplan.Gattung, service.Buchfahrplan.Number, service.Buchfahrplan.BremsH));
 
             service.Client.SendKeyboardCommand(new KeyboardCommandAbsolute(KbdAssignment.Fahrschalter, 7));

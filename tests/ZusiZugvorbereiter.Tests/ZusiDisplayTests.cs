@@ -47,7 +47,7 @@ namespace ZusiZugvorbereiter.Tests
         public void CatalogueFoundThroughDataPathLooksUpStations()
         {
             var catalogue = new Betriebsstellen();
-            Assert.Equal(new[] { "Darmstadt Hbf", "Frankfurt Hbf", "Mörfelden" }, catalogue.Names);
+            Assert.Equal(new[] { "Darmstadt Hbf", "Frankfurt Hbf", "Mainz Hbf", "Mörfelden" }, catalogue.Names);
             Assert.Equal("FF", catalogue.GetAbbrForStationName("frankfurt hbf"));
             Assert.Equal("---", catalogue.GetAbbrForStationName("Mainz"));
             Assert.Equal("Darmstadt Hbf", catalogue.GetBetriebsstelleFromAbbreviation("FD"));
@@ -76,7 +76,7 @@ namespace ZusiZugvorbereiter.Tests
             Assert.Equal(saved, catalogue.FileName);
 
             var back = new Betriebsstellen(saved);
-            Assert.Equal(new[] { "Frankfurt Hbf", "Groß-Gerau", "Mörfelden" }, back.Names);
+            Assert.Equal(new[] { "Frankfurt Hbf", "Groß-Gerau", "Mainz Hbf", "Mörfelden" }, back.Names);
             Assert.Equal("FF", back.GetBetriebsstelleFromTimeTableName("Frankfurt (Main) Hbf").Abbreviation);
             Assert.Equal("FGG", back.GetAbbrForStationName("Groß-Gerau"));
         }

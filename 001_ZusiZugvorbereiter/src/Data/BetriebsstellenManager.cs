@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media.TextFormatting;
@@ -16,19 +18,31 @@ public partial class BetriebsstellenManager : NotifyPropertyChangedBase
   /// </summary>
   public static Betriebsstelle GetBetriebsstelleFromTimeTableName(string timetableName)
   {
-    if (Instance.Betriebsstellen.Any(b => b.TimetableName == timetableName))
+    if (Instance.Betriebsstellen.Any(b => b.FplName == timetableName))
     {
-      var result = Instance.Betriebsstellen.FirstOrDefault(b => b.TimetableName == timetableName);
+      var result = Instance.Betriebsstellen.FirstOrDefault(b => b.FplName == timetableName);
       return result!;
     }
     else
     {
       // If even the fallback entry is missing, null is returned despite the null-forgiving
       // operator.
-      var result = Instance.Betriebsstellen.FirstOrDefault(b => b.TimetableName == "Trassenplanbahnhof");
+      var result = Instance.Betriebsstellen.FirstOrDefault(b => b.FplName == "Trassenplanbahnhof");
       return result!;
     }
   }
 
   public static BetriebsstellenManager Instance { get; } = new BetriebsstellenManager();
+
+  /// <summary>
+  /// The entries of the station catalogue found in the Zusi data folders, by name.
+  /// </summary>
+  public ObservableCollection<Betriebsstelle> Betriebsstellen { get; } = new ObservableCollection<Betriebsstelle>();
+
+  private BetriebsstellenManager()
+  {
+    var catalogue = new ZusiDisplayLib.Betriebsstellen();
+    foreach (var name in catalogue.Names ?? new List<string>())
+      Betriebsstellen.Add(catalogue.GetBetriebsstelleFromTimeTableName(name));
+  }
 }

@@ -5,20 +5,16 @@ using System.Windows;
 
 using ZusiDisplayLib;
 
-using Solnetro.WPF.Extensions;
 using ZusiZugvorbereiter.Helper;
 using ZusiZugvorbereiter.Dialogs;
+using ZusiZugvorbereiter.Forms;
 
 using UICWagennummerLib;
 
 using ZusiFahrpultLib;
 using ZusiKlassenLib;
-using ZusiKlassenLib.Ereignis;
 using ZusiKlassenLib.Buchfahrplan;
-using ZusiKlassenLib.Fahrschalter;
-using Antrieb = ZusiKlassenLib.Fahrschalter.Antrieb;
 
-using zKlassen = ZusiKlassenLib.Fahrzeugdaten.Buch.Klassen;
 using static ZusiZugvorbereiter.Fonts.AppFonts_;
 
 namespace ZusiZugvorbereiter.Data;
@@ -27,10 +23,12 @@ public class DataManager : DependencyObject
 {
   #region Public DependencyProperties
   /// <summary>
-  /// Registered with a change callback that does nothing yet.
+  /// Saved to the settings on every change.
   /// </summary>
   public static readonly DependencyProperty PaperFormatProperty = DependencyProperty.Register(nameof(PaperFormat), typeof(WagenlistePaperFormat), typeof(DataManager), new PropertyMetadata((d, e) =>
   {
+    Properties.Settings.Default.PaperFormat = (int)e.NewValue;
+    Properties.Settings.Default.Save();
   }));
   public static readonly DependencyProperty TrainInfoProperty = DependencyProperty.Register(nameof(TrainInfo), typeof(TrainInfo), typeof(DataManager), new PropertyMetadata());
 
@@ -52,6 +50,12 @@ public class DataManager : DependencyObject
   /// </summary>
   public static DataManager Instance { get; } = new DataManager();
 
+  private DataManager()
+  {
+    SetValue(TrainInfoProperty, new TrainInfo());
+    PaperFormat = (WagenlistePaperFormat)Properties.Settings.Default.PaperFormat;
+  }
+
   #region Dateien-Informationen
   /// <summary>
   /// Wertet einen Buchfahrplan aus
@@ -60,32 +64,8 @@ public class DataManager : DependencyObject
   
   public void ApplyBuchfahrplan(Buchfahrplan scheduler)
   {
-    var trainNumbers = new List<int>();
-    var trainNumber = scheduler.Info.ZugDatei.Gattung + scheduler.Info.ZugDatei.Nummer;
-    if (trainNumber != null)
-    {
-      // Keeps only the characters 0 to 9; for example, "RE 4711" becomes "4711".
-      var tn = trainNumber.ToArray().Where(s => (s - '0') >= 0 && (s - '0') <= 9).ToArray();
-      var ts = string.Join("", tn);
-      // If no digits remain or the number exceeds int, the numeric part from the timetable is used
-      // instead.
-      if (int.TryParse(ts, out int num))
-      {
-        trainNumbers.Add(num);
-      }
-      else
-      {
-        trainNumbers.Add(scheduler.Info.ZugDatei.Nummer);
-      }
-    }
-
-    MainWindow.Instance.TrainInfo.TrainNumbers = trainNumbers.ToArray();
-
-    // The wagon list shows the last train number; an empty list gives 0.
-    MainWindow.Instance.WagenlisteWindow.Wagenliste.Train = (int)DataManager.Instance.TrainInfo.TrainNumbers.LastOrDefault().GetValueOrDefault(0);
-    // Reassigning the same vehicle data again makes the list refresh with the new train number.
-    MainWindow.Instance.WagenlisteWindow.Wagenliste.VehiclesData = MainWindow.Instance.WagenlisteWindow.Wagenliste.VehiclesData;
-    MainWindow.Instance.WagenlisteWindow.Wagenliste.UpdateUI();
+    TrainInfo.ApplyBuchfahrplan(scheduler);
+    UpdateWagenliste();
   }
   #endregion
 
@@ -96,9 +76,8 @@ public class DataManager : DependencyObject
   /// <param name="train"></param>
   public void ApplyTrain(Zugverband train)
   {
-    // The vehicles are copied into an array before the list is updated.
-    MainWindow.Instance.WagenlisteWindow.Wagenliste.VehiclesData = train.Vehicles.ToArray();
-    MainWindow.Instance.WagenlisteWindow.Wagenliste.UpdateUI();
+    TrainInfo.ApplyTrain(train);
+    UpdateWagenliste();
   }
   #endregion
 
@@ -108,21 +87,15 @@ public class DataManager : DependencyObject
   /// <param name="trainNumber"></param>
   public void ApplyTrainNumber(string trainNumber)
   {
-    var trainNumbers = new List<int>();
-    if (trainNumber != null)
-    {
-      var tn = trainNumber.ToArray().Where(s => (s - '0') >= 0 && (s - '0') <= 9).ToArray();
-      var ts = string.Join("", tn);
-      if (int.TryParse(ts, out int num))
-      {
-        trainNumbers.Add(num);
-      }
-    }
+    TrainInfo.ApplyTrainNumber(trainNumber);
+    UpdateWagenliste();
+  }
 
-    MainWindow.Instance.TrainInfo.TrainNumbers = trainNumbers.ToArray();
-    // With no parsed number the wagon list gets train 0.
-    MainWindow.Instance.WagenlisteWindow.Wagenliste.Train = (int)DataManager.Instance.TrainInfo.TrainNumbers.LastOrDefault().GetValueOrDefault(0);
-    MainWindow.Instance.WagenlisteWindow.Wagenliste.VehiclesData = MainWindow.Instance.WagenlisteWindow.Wagenliste.VehiclesData;
-    MainWindow.Instance.WagenlisteWindow.Wagenliste.UpdateUI();
+  /// <summary>
+  /// Lets an open wagon list show the new data.
+  /// </summary>
+  private static void UpdateWagenliste()
+  {
+    (MainWindow.Instance?.WagenlisteWindow?.listPresenter.Content as IWagenlisteForm)?.UpdateData();
   }
 }

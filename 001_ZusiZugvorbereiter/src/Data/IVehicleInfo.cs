@@ -1,5 +1,4 @@
 using System.Collections.ObjectModel;
-using Solnetro.UTILITIES;
 using ZusiKlassenLib;
 using ZusiFahrpultLib;
 using UICWagennummerLib;

@@ -1,7 +1,5 @@
 using ZusiDisplayLib;
 using ZusiFahrpultLib;
-using ZusiKlassenLib.Fahrschalter;
-using FahrzeugKlassen = ZusiKlassenLib.Fahrzeugdaten.Buch.Klassen;
 using UICWagennummerLib;
 
 using SC = System.Configuration;
@@ -10,6 +8,10 @@ namespace ZusiZugvorbereiter.Data;
 
 public class LocoInfo : VehicleInfo
 {
+  public LocoInfo(FahrzeugDaten f) : base(f)
+  {
+  }
+
   /// <summary>
   /// Deaktiviert die dynamische Bremse, soweit sie Wirkung zeigt.
   /// </summary>

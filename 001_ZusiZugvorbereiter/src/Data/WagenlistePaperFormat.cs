@@ -1,4 +1,3 @@
-using Solnetro.UTILITIES;
 using UICWagennummerLib;
 
 namespace ZusiZugvorbereiter.Data

@@ -42,7 +42,7 @@ namespace ZusiZugvorbereiter.SystemMenu
     /// Requires that d is already inside a Window with a handle; otherwise no system menu can be
     /// found.
     /// </summary>
-    public static void SetWndProcHook(DependencyObject d, IEnumerable<SystemMenuEntry> value)
+    public static void SetMenuEntries(DependencyObject d, IEnumerable<SystemMenuEntry> value)
     {
       d.SetValue(MenuEntriesProperty, value);
       var hwnd = FindAncestor<Window>(d).GetHandle();
@@ -70,6 +70,16 @@ namespace ZusiZugvorbereiter.SystemMenu
     public static void SetWndProcHook(DependencyObject d, WndProcDelegate value)
     {
       d.SetValue(WndProcHookProperty, value);
+    }
+
+    /// <summary>
+    /// The nearest ancestor of type T in the visual tree, d itself included.
+    /// </summary>
+    private static T FindAncestor<T>(DependencyObject d) where T : DependencyObject
+    {
+      while (d != null && !(d is T))
+        d = System.Windows.Media.VisualTreeHelper.GetParent(d);
+      return (T)d;
     }
 
     #region Hilfsmethoden für Windows API

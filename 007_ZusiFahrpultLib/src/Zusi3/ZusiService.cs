@@ -36,7 +36,11 @@ namespace ZusiFahrpultLib.Zusi3
         public string Info => $"{(string.IsNullOrEmpty(Host) ? "localhost" : Host)}:{(Port == 0 ? DefaultPort : Port)}";
 
         public string TrainNumber { get; private set; }
-        public Zugverband Zugverband { get; } = new Zugverband();
+        /// <summary>
+        /// The Zugverband of the latest message, a source: a long-lived Zugverband takes it over
+        /// with Update.
+        /// </summary>
+        public Zugverband Zugverband { get; private set; }
         public Buchfahrplan Buchfahrplan { get; private set; }
         public bool TrainTakenOver { get; private set; }
 
@@ -87,7 +91,7 @@ namespace ZusiFahrpultLib.Zusi3
             var zv = e.Values.FirstOrDefault(v => v.ID == ZFtdID.StatusZugverband);
             if (zv?.Value is Zugverband source)
             {
-                Zugverband.Update(source);
+                Zugverband = source;
                 DataChanged?.Invoke(this, EventArgs.Empty);
             }
         }

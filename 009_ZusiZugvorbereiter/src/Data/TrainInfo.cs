@@ -651,7 +651,7 @@ namespace ZusiZugvorbereiter.Data
         // A controlled vehicle with traction is treated as a loco whatever its file says; the rest
         // are classified from the vehicle file, and anything still unclassified falls back to a
         // generic VehicleInfo. A vehicle whose construction throws is logged and left out.
-        if(f.LocoState == LocoState.Control && f.Traction != TractionMode.NoControl)
+        if(f.LocoState == LocoState.Locomotive && f.Traction != TractionMode.Cold)
         {
           vi = new LocoInfo(f);
         }
@@ -660,17 +660,15 @@ namespace ZusiZugvorbereiter.Data
           // vom Fahrzeugtyp her ermitteln
           if(FahrzeugDatei.ClassifyVehicle(f.VehicleFile, out var vk, out _, out _))
           {
-            switch(vk & VehicleKind.Classification)
+            switch(vk & VehicleKind.KindMask)
             {
-              case VehicleKind.Loco:
+              case VehicleKind.Locomotive:
                 vi = new LocoInfo(f);
                 break;
               case VehicleKind.Coach:
                 vi = new CoachInfo(f);
                 break;
-              case VehicleKind.OpenFreightCar:
-              case VehicleKind.ClosedFreightCar:
-              case VehicleKind.CombinationCar:
+              case VehicleKind.FreightWagon:
                 vi = new FreightCarInfo(f);
                 break;
             }
@@ -710,7 +708,7 @@ namespace ZusiZugvorbereiter.Data
           }
           switch(vi.EffectiveBrakeSetting)
           {
-            case BrakeSetting.Grp:
+            case BrakeSetting.G:
               if(vi.BrakeWeights[BrakeWeight_G] > 0)
               {
                 if(vi.HasSingleReleaseBrake)
@@ -734,7 +732,7 @@ namespace ZusiZugvorbereiter.Data
               }
               break;
             case BrakeSetting.P:
-            case BrakeSetting.PHH:
+            case BrakeSetting.P_Mg:
               if(vi.BrakeWeights[BrakeWeight_P] > 0)
               {
                 if(vi.HasSingleReleaseBrake)
@@ -780,7 +778,7 @@ namespace ZusiZugvorbereiter.Data
                 }
               }
               break;
-            case BrakeSetting.Rmg:
+            case BrakeSetting.R_Mg:
               if(vi.BrakeWeights[BrakeWeight_RMg] > 0)
               {
                 if(vi.HasSingleReleaseBrake)
@@ -924,7 +922,7 @@ namespace ZusiZugvorbereiter.Data
         var onePercentReduction = 0.0;
         switch(BremsstellungZug)
         {
-          case BrakeSetting.Rmg:
+          case BrakeSetting.R_Mg:
           case BrakeSetting.R:
           case BrakeSetting.P:
             {
@@ -954,10 +952,9 @@ namespace ZusiZugvorbereiter.Data
             break;
         }
         _brakeWeights[Waggons] = 0;
-        // Only indices 0 to 3 are summed, so the wagon brake weight arrays are assumed to hold at
-        // least four entries. The running reduction is added up per index inside the Sum lambda,
+        // Every brake weight slot (0 to 4, G included) is summed. The running reduction is added up per index inside the Sum lambda,
         // so enumerating it twice would double the reduction.
-        for(var i = 0; i < 4; i++)
+        for(var i = 0; i < 5; i++)
         {
           var v = wagons.Sum(w =>
             {
@@ -995,7 +992,7 @@ namespace ZusiZugvorbereiter.Data
         // ETr 421
         foreach(var wagon in wagons)
         {
-          if(wagon.EffectiveBrakeSetting == BrakeSetting.Rmg)
+          if(wagon.EffectiveBrakeSetting == BrakeSetting.R_Mg)
           {
             wagon.BrakeWeights[BrakeWeight_RMg] -= 8000;
             sumIntero.BrakeWeights[BrakeWeight_RMg] -= 8000;

@@ -1,5 +1,3 @@
-using iText.Kernel.Colors;
-using ZusiZugvorbereiter.Operations;
 using log4net;
 using Microsoft.Win32;
 using Solnetro.WPF;
@@ -11,12 +9,9 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using System.Windows.Threading;
-using ZusiZugvorbereiter.Common;
 using ZusiZugvorbereiter.Controls;
 using ZusiZugvorbereiter.Data;
-using ZusiZugvorbereiter.Documents;
 using ZusiZugvorbereiter.Helper;
-using ZusiZugvorbereiter.Plugins;
 
 namespace ZusiZugvorbereiter.Forms
 {
@@ -92,7 +87,7 @@ namespace ZusiZugvorbereiter.Forms
                     paginator.ArrowsVisible = false;
 
                     var form = listPresenter.Content as IWagenlisteForm;
-                    var pf = form.PageFormat == Common.PageFormat.A4 ? iText.Kernel.Geom.PageSize.A4 : PdfRenderer.A5landscape;
+                    var pf = form.PageFormat == PageFormat.A4 ? iText.Kernel.Geom.PageSize.A4 : PdfRenderer.A5landscape;
                 
                     PdfRenderer renderer = new PdfRenderer(pf, "Wagenliste", fn);
 
@@ -151,7 +146,7 @@ namespace ZusiZugvorbereiter.Forms
                 case WagenlistePaperFormat.A5L:
                     IsSmallScreen = true;
                     break;
-                case WagenlistePaperFormat.Auto:
+                case WagenlistePaperFormat.Automatic:
                 default:
                     WpfScreen screen = WpfScreen.GetScreenFrom(this);
                     // 297 mm at 96 dpi is 297 × 96 / 25.4 ≈ 1122.5 pixels.

@@ -94,7 +94,7 @@ namespace ZusiZugvorbereiter.Helper
             {
                 encoder.Save(ms);
 
-                Image image = new Image(ImageDataFactory.Create(ms.GetBuffer()));
+                Image image = new Image(ImageDataFactory.Create(ms.ToArray()));
 
                 this._document.Add(image);
             }
