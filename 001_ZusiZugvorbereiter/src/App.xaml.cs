@@ -14,6 +14,7 @@ namespace ZusiZugvorbereiter
     /// </summary>
     protected override void OnStartup(StartupEventArgs e)
     {
+      log4net.Config.BasicConfigurator.Configure();
       base.OnStartup(e);
 
       System.AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
