@@ -952,8 +952,8 @@ namespace ZusiZugvorbereiter.Data
             break;
         }
         _brakeWeights[Waggons] = 0;
-        // Every brake weight slot (0 to 4, G included) is summed. The running reduction is added up per index inside the Sum lambda,
-        // so enumerating it twice would double the reduction.
+        // Every brake weight slot (0 to 4, G included) is summed. The running reduction is added
+        // up per index inside the Sum lambda, so enumerating it twice would double the reduction.
         for(var i = 0; i < 5; i++)
         {
           var v = wagons.Sum(w =>
