@@ -12,22 +12,6 @@ namespace ZusiZugvorbereiter.Tests
 {
     public class FahrpultTests
     {
-        static List<ZusiRemoteControlNode> ParseAll(ZusiRemoteParser parser)
-        {
-            var nodes = new List<ZusiRemoteControlNode>();
-            while (true)
-            {
-                parser.BeginParse();
-                if (parser.TryParse() == 0)
-                {
-                    parser.EndParse(false);
-                    return nodes;
-                }
-                nodes.Add(parser.Parse());
-                parser.EndParse(true);
-            }
-        }
-
         [Fact]
         public void MessagesAppendedInPiecesComeOutOneByOne()
         {

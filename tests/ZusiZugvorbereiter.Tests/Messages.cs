@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using ZusiFahrpultLib;
@@ -29,6 +30,23 @@ namespace ZusiZugvorbereiter.Tests
                 foreach (var node in nodes)
                     node.Write(bw);
             return ms.ToArray();
+        }
+
+        /// <summary>Every complete message the parser holds, through its own parsing path.</summary>
+        public static List<ZusiRemoteControlNode> ParseAll(ZusiRemoteParser parser)
+        {
+            var nodes = new List<ZusiRemoteControlNode>();
+            while (true)
+            {
+                parser.BeginParse();
+                if (parser.TryParse() == 0)
+                {
+                    parser.EndParse(false);
+                    return nodes;
+                }
+                nodes.Add(parser.Parse());
+                parser.EndParse(true);
+            }
         }
 
         /// <summary>A vehicle node of Status Zugverband.</summary>

@@ -19,9 +19,7 @@ namespace ZusiZugvorbereiter.Tests
             var parser = new ZusiRemoteParser();
             byte[] data = Bytes(Zugverband(trainType, vehicles));
             parser.Append(data, 0, data.Length);
-            parser.BeginParse();
-            parser.TryParse();
-            return (Zugverband)new FtdData(parser.Parse()).Values.Single(v => v.ID == ZFtdID.StatusZugverband).Value;
+            return (Zugverband)new FtdData(ParseAll(parser).Single()).Values.Single(v => v.ID == ZFtdID.StatusZugverband).Value;
         }
 
         static Buchfahrplan Timetable(string attributes)
