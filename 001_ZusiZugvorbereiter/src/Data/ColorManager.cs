@@ -27,8 +27,7 @@ namespace ZusiZugvorbereiter.Data
   {
     #region Daten-Eigenschaften
     /// <summary>
-    /// A negative index means no data ink and gives a transparent brush; the settings default of -1
-    /// therefore hides the data ink.
+    /// A negative index means no data ink and gives a transparent brush.
     /// </summary>
     public Brush DataBrush => SelectedDataColor >= 0 ? new SolidColorBrush(DataColors[SelectedDataColor].Color) : Brushes.Transparent;
 

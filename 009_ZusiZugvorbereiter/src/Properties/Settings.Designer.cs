@@ -51,7 +51,7 @@ namespace ZusiZugvorbereiter.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("-1")]
+        [global::System.Configuration.DefaultSettingValueAttribute("2")]
         public int DataColor {
             get {
                 return ((int)(this["DataColor"]));
