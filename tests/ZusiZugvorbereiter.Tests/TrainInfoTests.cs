@@ -92,6 +92,23 @@ namespace ZusiZugvorbereiter.Tests
         }
 
         [Fact]
+        public void FreightTrainBelow170PercentDeductsRMgFromTheWagonTotal()
+        {
+            var info = new TrainInfo();
+            info.ApplyTrain(Train(0, Vehicle(Lok, "185", 84000f, 18.9f, 4, (BrakeSetting.P, 65000f, true)),
+                Vehicle(Gueterwagen, "Shimmns", 80000f, 12.0f, 4, (BrakeSetting.R_Mg, 70000f, true)),
+                Vehicle(Gueterwagen, "Shimmns", 80000f, 12.0f, 4, (BrakeSetting.R_Mg, 70000f, true)),
+                Vehicle(Gueterwagen, "Eanos", 80000f, 15.7f, 4, (BrakeSetting.P, 50000f, true))));
+            info.ApplyBuchfahrplan(Timetable(@"Gattung=""Dgz"" Nummer=""45013"" Bremsh=""65"" BremsstellungZug=""5"""));
+            info.ApplyTrainNumber("45013");
+
+            // 190000 of the wagons less 8000 per R+Mg wagon; the slip, the sum row and the percentage agree
+            Assert.Equal(new[] { 174000d, 64900d, 238900d }, info.BrakeWeights);
+            Assert.Equal(174000d, ((SumInfo)info.Vehicles[^2]).BrakeWeights.Sum());
+            Assert.Equal(73, info.BremsH);
+        }
+
+        [Fact]
         public void NothingIsComputedUntilAllThreeInputsArrived()
         {
             var info = new TrainInfo();

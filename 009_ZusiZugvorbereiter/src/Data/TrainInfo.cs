@@ -985,8 +985,8 @@ namespace ZusiZugvorbereiter.Data
       BremsH = _weights[Train] != 0 ? (int)Math.Floor(_brakeWeights[Train] * 100 / _weights[Train]) : 0;
       // Only for freight trains below 170 percent: Rmg wagons lose 8000 from their Rmg brake
       // weight and locos drop their dynamic share, then the percentage is recomputed. The Rmg
-      // deduction changes the wagon objects and the sum rows, but not the wagon brake weight total
-      // used in the recomputation.
+      // deduction changes the wagon objects, the sum rows and the wagon brake weight total used in
+      // the recomputation.
       if(_train.TrainType == TrainType.Freight && BremsH < 170)
       {
         // ETr 421
@@ -996,6 +996,7 @@ namespace ZusiZugvorbereiter.Data
           {
             wagon.BrakeWeights[BrakeWeight_RMg] -= 8000;
             sumIntero.BrakeWeights[BrakeWeight_RMg] -= 8000;
+            _brakeWeights[Waggons] -= 8000;
             reduction.BrakeWeights[BrakeWeight_RMg] -= 8000;
             reductionNeeded = true;
           }
