@@ -22,12 +22,12 @@ namespace ZusiZugvorbereiter
     }
 
     /// <summary>
-    /// Shows any exception that reaches the AppDomain unhandled; the process still terminates
-    /// afterwards.
+    /// Shows any exception that reaches the AppDomain unhandled, on the UI thread whatever thread
+    /// threw it; the process still terminates afterwards.
     /// </summary>
     private void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
     {
-      System.Windows.MessageBox.Show(this.MainWindow, e.ExceptionObject?.ToString(), System.Windows.Application.Current.MainWindow.Title);
+      Dispatcher.Invoke(() => System.Windows.MessageBox.Show(this.MainWindow, e.ExceptionObject?.ToString(), System.Windows.Application.Current.MainWindow.Title));
     }
 
     /// <summary>

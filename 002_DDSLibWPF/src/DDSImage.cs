@@ -89,16 +89,19 @@ public class DDSImage : BitmapSource, ISupportInitialize
 			? new Int32Rect(0, 0, PixelWidth, PixelHeight)
 			: sourceRect;
 
-		// Each row copies r.Width * 4 bytes starting at column r.X, stepping one stride per row
-		// from row 0, so a 10x4 image with stride 40 copies bytes 0-39, 40-79 and so on.
+		// Each row copies r.Width * 4 bytes starting at column r.X of the rows from r.Y on, stepping
+		// one image row in the buffer and one stride in pixels, which is filled from offset. So a
+		// 4x2 rectangle at (2, 1) of a 10 pixel wide image, with stride 16 and offset 0, copies
+		// bytes 48-63 to 0-15 and 88-103 to 16-31.
 		for (
-			int y = r.Y + r.Height,
-				row = 0,
-				start = r.X * 4;
-			row < y;
+			int row = 0,
+				start = (r.Y * PixelWidth + r.X) * 4,
+				target = offset;
+			row < r.Height;
 			row++,
-				start += stride)
-			Array.Copy(_buffer!, start, pixels, start, r.Width * 4);
+				start += PixelWidth * 4,
+				target += stride)
+			Array.Copy(_buffer!, start, pixels, target, r.Width * 4);
 	}
 
 	protected override Freezable CreateInstanceCore() => Activator.CreateInstance(GetType()) as DDSImage;

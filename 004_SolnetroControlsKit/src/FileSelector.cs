@@ -111,7 +111,7 @@ namespace Solnetro.ControlsKit
             CornerRadiusProperty = DependencyProperty.Register(nameof(CornerRadius),
                 typeof(CornerRadius),
                 typeof(FileSelector),
-                new PropertyMetadata(null));
+                new PropertyMetadata(new CornerRadius()));
 
             DefaultExtProperty = DependencyProperty.Register(nameof(DefaultExt),
                 typeof(string),

@@ -55,7 +55,7 @@ namespace Solnetro.ControlsKit
             CornerRadiusProperty = DependencyProperty.Register(nameof(CornerRadius),
                 typeof(CornerRadius),
                 typeof(InputBox),
-                new PropertyMetadata(null));
+                new PropertyMetadata(new CornerRadius()));
 
             IsButtonDownProperty = DependencyProperty.Register(nameof(IsButtonDown),
                 typeof(bool),

@@ -70,14 +70,12 @@ namespace Solnetro.ControlsKit
                 }));
         }
 
+        /// <summary>
+        /// Puts the path at the top, the most recent first. Once MaxEntries items exist, a new path
+        /// pushes out the oldest one at the bottom.
+        /// </summary>
         public void Add(string value)
         {
-            // Once MaxEntries items exist, Add does nothing, not even moving an existing entry to
-            // the top.
-            if (Items.Count >= MaxEntries)
-            {
-                return;
-            }
             MenuItem mi = FindItem(value);
             if (mi != null)
             {
@@ -89,25 +87,33 @@ namespace Solnetro.ControlsKit
             }
             else
             {
+                if (Items.Count >= MaxEntries)
+                {
+                    Items.RemoveAt(Items.Count - 1);
+                }
                 string shortenedPath;
                 bool withToolTip = ShortenPath(value, 64, out shortenedPath);
                 mi = new MenuItem
                 {
                     Command = _cmdOpenMRU,
-                    CommandParameter = value,
-                    Header = $"{Items.Count + 1} {shortenedPath}"
+                    CommandParameter = value
                 };
                 if (withToolTip)
                 {
                     mi.ToolTip = value;
                 }
-                Items.Add(mi);
+                Items.Insert(0, mi);
             }
+            Renumber();
         }
 
+        /// <summary>
+        /// Takes the paths most recent first, as MRUEntries gives them, so the first one ends at
+        /// the top.
+        /// </summary>
         public void AddRange(IEnumerable<string> values)
         {
-            foreach (string s in values)
+            foreach (string s in values.Reverse())
             {
                 Add(s);
             }
@@ -125,8 +131,22 @@ namespace Solnetro.ControlsKit
                 if (string.Compare(mi.CommandParameter as string, value, true) == 0)
                 {
                     Items.Remove(mi);
+                    Renumber();
                     return;
                 }
+            }
+        }
+
+        /// <summary>
+        /// Numbers the headers from 1 in menu order.
+        /// </summary>
+        private void Renumber()
+        {
+            for (int i = 0; i < Items.Count; i++)
+            {
+                MenuItem mi = (MenuItem)Items[i];
+                ShortenPath(mi.CommandParameter as string, 64, out string shortenedPath);
+                mi.Header = $"{i + 1} {shortenedPath}";
             }
         }
 

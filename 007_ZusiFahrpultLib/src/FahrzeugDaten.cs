@@ -196,23 +196,20 @@ namespace ZusiFahrpultLib
                                 break;
 
                             case 0x1E:
-                                // The backing fields are written directly here, bypassing the
-                                // setters, so changes to HasHll, Independent, LocoState and
-                                // InternalNumber raise no PropertyChanged.
-                                _hll = attr.GetValue<bool>();
+                                HasHll = attr.GetValue<bool>();
                                 break;
 
                             case 0x1F: // Abhängige / Unabhängige
                                 // The protocol flag is inverted on the way in: true on the wire
                                 // gives Independent false.
-                                _independent = !attr.GetValue<bool>();
+                                Independent = !attr.GetValue<bool>();
                                 break;
 
                             case 0x20: // Zustand
-                                _locoState = (LocoState)attr.GetValue<byte>();
+                                LocoState = (LocoState)attr.GetValue<byte>();
                                 break;
                             case 0x21:
-                                _internalNumber = attr.GetValue<string>();
+                                InternalNumber = attr.GetValue<string>();
                                 break;
                         }
                     }
@@ -225,9 +222,8 @@ namespace ZusiFahrpultLib
 
                 // Only effective settings whose numeric value lies between 1 and 5 inclusive are
                 // counted. If none qualify, the result falls back to Unknown.
-                // This field is also written directly, so HighestBrakeSetting raises no change
-                // notification. For example, effective settings 2 and 4 give 4.
-                _highestBrakeSetting = highestBrakeSettings.Any()
+                // For example, effective settings 2 and 4 give 4.
+                HighestBrakeSetting = highestBrakeSettings.Any()
                     ? highestBrakeSettings.Max()
                     : BrakeSetting.Unknown;
             }

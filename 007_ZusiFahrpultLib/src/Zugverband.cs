@@ -111,8 +111,7 @@ namespace ZusiFahrpultLib
         #region Private Methoden
 
         /// <summary>
-        /// On an empty vehicle list, Max() on the non-nullable enum sequence throws
-        /// InvalidOperationException.
+        /// An empty vehicle list gives BrakeSetting.Unknown.
         /// </summary>
         BrakeSetting GetEffectiveBrakeSetting()
         {
@@ -120,16 +119,15 @@ namespace ZusiFahrpultLib
             if (TrainType == TrainType.Passenger)
             {
                 // For passenger trains, the highest setting of any vehicle applies unchanged.
-                setting = _fahrzeuge.Select(f => f.HighestBrakeSetting).Max();
+                setting = _fahrzeuge.Select(f => f.HighestBrakeSetting).DefaultIfEmpty(BrakeSetting.Unknown).Max();
             }
             else
             {
-                var highestBrakeSetting = _fahrzeuge.Select(f => f.HighestBrakeSetting).Max();
-                // Count / 3 is integer division. With 7 vehicles the threshold is 2, so the
-                // setting drops one step only when at most one vehicle reaches the maximum. With
-                // fewer than 3 vehicles the threshold is 0 and no drop ever happens.
-                if (_fahrzeuge.Where(f => f.HighestBrakeSetting == highestBrakeSetting).Count() <
-                    _fahrzeuge.Count / 3)
+                var highestBrakeSetting = _fahrzeuge.Select(f => f.HighestBrakeSetting).DefaultIfEmpty(BrakeSetting.Unknown).Max();
+                // Three times the count is compared, so no integer division rounds the third down.
+                // With 7 vehicles the setting drops one step when at most two reach the maximum.
+                if (_fahrzeuge.Where(f => f.HighestBrakeSetting == highestBrakeSetting).Count() * 3 <
+                    _fahrzeuge.Count)
                 {
                     // The enum is decremented numerically; nothing here checks that the lower
                     // value is a defined setting.

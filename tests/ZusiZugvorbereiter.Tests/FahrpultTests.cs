@@ -3,6 +3,8 @@ using System.IO;
 using System.Linq;
 using Xunit;
 using ZusiFahrpultLib;
+using ZusiFahrpultLib.ATC;
+using ZusiFahrpultLib.Miscellaneous;
 using ZusiFahrpultLib.ZusiRemote;
 using ZusiKlassenLib.Buchfahrplan;
 using ZusiKlassenLib.Fahrplan;
@@ -17,13 +19,16 @@ namespace ZusiZugvorbereiter.Tests
         {
             byte[] data = Bytes(ProgData("1", "<Zusi/>"), ProgData("22", "<Zusi/>"), ProgData("333", "<Zusi/>"), ProgData("4444", "<Zusi/>"));
             using var parser = new ZusiRemoteParser();
-            var nodes = new List<ZusiRemoteControlNode>();
+            // a timetable beyond 1 MiB first: the buffer grown for it still joins the pieces after it
+            byte[] large = Bytes(ProgData("0", "<Zusi>" + new string(' ', 1 << 20) + "</Zusi>"));
+            parser.Append(large, 0, large.Length);
+            var nodes = ParseAll(parser);
             for (int i = 0; i < data.Length; i += 29)
             {
                 parser.Append(data, i, System.Math.Min(29, data.Length - i));
                 nodes.AddRange(ParseAll(parser));
             }
-            Assert.Equal(new[] { "1", "22", "333", "4444" },
+            Assert.Equal(new[] { "0", "1", "22", "333", "4444" },
                 nodes.Select(n => (string)new ProgData(n).Values.Single(v => v.ID == ZProgID.Zugnummer).Value));
         }
 
@@ -52,6 +57,7 @@ namespace ZusiZugvorbereiter.Tests
             Assert.Equal(new[] { (BrakeSetting.P, 65000f, false), (BrakeSetting.R, 120000f, true) },
                 loco.AvailableBrakeSettings.Select(b => (b.BrakeSetting, b.BrakeWeight, b.Effective)));
             Assert.Equal(BrakeSetting.R, train.EffectiveBrakeSetting);
+            Assert.Equal(BrakeSetting.Unknown, new Zugverband().EffectiveBrakeSetting);
 
             var doors = new Tueren();
             doors.Update((IUpdateable)values[ZFtdID.StatusTueren]);
@@ -65,6 +71,39 @@ namespace ZusiZugvorbereiter.Tests
         }
 
         [Fact]
+        public void FreightTrainDropsOneBrakeSettingWhenLessThanAThirdReachTheHighest()
+        {
+            var wagons = Enumerable.Repeat(Vehicle(@"RollingStock\Test\Wagen.fzg", "Eanos", 25000f, 15.7f, 4, (BrakeSetting.G, 40000f, true)), 5)
+                .Prepend(Vehicle(@"RollingStock\Test\Wagen.fzg", "Shimmns", 25000f, 12f, 4, (BrakeSetting.P, 50000f, true)))
+                .Prepend(Vehicle(@"RollingStock\Test\Lok.fzg", "185", 84000f, 18.9f, 4, (BrakeSetting.P, 65000f, true)));
+            using var parser = new ZusiRemoteParser();
+            byte[] data = Bytes(Zugverband(0, wagons.ToArray()));
+            parser.Append(data, 0, data.Length);
+            var train = new Zugverband();
+            train.Update((IUpdateable)new FtdData(ParseAll(parser).Single()).Values.Single().Value);
+            // 2 of 7 in P
+            Assert.Equal(BrakeSetting.G, train.EffectiveBrakeSetting);
+        }
+
+        [Fact]
+        public void EtcsRunningDataGivesModeAnnouncementAndStmSystem()
+        {
+            var msg = Node(2, Node(0x0A, Node((int)ZFtdID.StatusZugbeeinflussung, Text(1, "ETCS"),
+                Node(5, Node(5, Attr(1, (ushort)3), Text(5, "PZB 90")), Node(7, Attr(1, (ushort)ETCSMode.SR), Attr(2, (byte)1))))));
+            using var parser = new ZusiRemoteParser();
+            byte[] data = Bytes(msg);
+            parser.Append(data, 0, data.Length);
+            var atc = new AtcETCS();
+            var running = (AtcETCSRunningData)atc.RunningData;
+            var changed = new List<string>();
+            running.STMInfo.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+            atc.Update((IUpdateable)new FtdData(ParseAll(parser).Single()).Values.Single().Value);
+            Assert.Equal(ETCSMode.SR, running.ModeAnnouncement.Mode);
+            Assert.Equal(((ushort)3, "PZB 90"), (running.STMInfo.Index, running.STMInfo.Name));
+            Assert.Equal(new[] { "Index", "Name" }, changed);
+        }
+
+        [Fact]
         public void ProgDataGivesTrainNumberAndTimetable()
         {
             using var parser = new ZusiRemoteParser();
@@ -75,6 +114,19 @@ namespace ZusiZugvorbereiter.Tests
             var bfp = (Buchfahrplan)values.Single(v => v.ID == ZProgID.Buchfahrplan).Value;
             Assert.Equal(("RE", "4711", 120), (bfp.Gattung, bfp.Number, bfp.BremsH));
         }
+
+        [Fact]
+        public void StringAttributeWithoutValueIsSentEmpty()
+        {
+            using var parser = new ZusiRemoteParser();
+            byte[] data = Bytes(Node(2, Node(0x0C, new ZusiRemoteControlAttributeString(2))));
+            parser.Append(data, 0, data.Length);
+            Assert.Equal("", new ProgData(ParseAll(parser).Single()).Values.Single().Value);
+        }
+
+        [Fact]
+        public void IdTextReadsBackAsTheSameId() =>
+            Assert.Equal(ZusiRemoteID.FtdData, ZusiRemoteID.FromString(ZusiRemoteID.FtdData.ToString()));
 
         [Fact]
         public void OperationGivesKeyboardCommand()
@@ -96,6 +148,10 @@ namespace ZusiZugvorbereiter.Tests
             File.WriteAllBytes(file, Bytes(ProgData("9", "<Zusi/>"), ProgData("10", "<Zusi/>")));
             using var parser = ZusiRemoteParser.Load(file);
             Assert.Equal(2, ParseAll(parser).Count);
+            var dump = new MemoryStream();
+            using (var writer = new StreamWriter(dump))
+                new MemoryStream(File.ReadAllBytes(file)).Dump(writer, "Aufzeichnung von Zusi, Fahrt 4711/1");
+            Assert.StartsWith("---- Aufzeichnung von Zusi, Fahrt 4711/1" + System.Environment.NewLine, System.Text.Encoding.UTF8.GetString(dump.ToArray()));
             Assert.Throws<FileNotFoundException>(() => ZusiRemoteParser.Load(file + ".fehlt"));
         }
     }

@@ -66,6 +66,8 @@ namespace ZusiZugvorbereiter.Tests
             info.ApplyTrain(Train(0, Repeat(3, Vehicle(Gueterwagen, "Eanos", 25000f, 15.7f, 4, (BrakeSetting.G, 40000f, true)))
                 .Prepend(Vehicle(Lok, "185", 84000f, 18.9f, 4, (BrakeSetting.G, 60000f, true))).ToArray()));
             info.ApplyBuchfahrplan(Timetable(@"Gattung=""Dgz"" Nummer=""45011"" Bremsh=""65"" BremsstellungZug=""1"""));
+            var changed = new System.Collections.Generic.List<string>();
+            info.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
             info.ApplyTrainNumber("45011");
 
             Assert.Equal(BrakeSetting.G, info.BremsstellungZug);
@@ -74,6 +76,7 @@ namespace ZusiZugvorbereiter.Tests
             Assert.Equal(113, info.BremsH);
             Assert.Equal(3, info.BrakesMatrixWithoutLoco.G[0]);
             Assert.True(info.CodeLetterNY);
+            Assert.Contains(nameof(info.CodeLetterNY), changed);
         }
 
         [Fact]

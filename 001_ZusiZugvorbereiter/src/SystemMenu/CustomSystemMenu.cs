@@ -25,6 +25,10 @@ namespace ZusiZugvorbereiter.SystemMenu
     public const int MF_STRING = 0x0;
     public const int MF_SEPARATOR = 0x00000800;
     /// <summary>
+    /// Makes InsertMenu read its position as a zero-based index instead of a command ID.
+    /// </summary>
+    public const int MF_BYPOSITION = 0x00000400;
+    /// <summary>
     /// WM_SYSCOMMAND is the message a window procedure receives when a system menu entry with one
     /// of these IDs is chosen.
     /// </summary>
@@ -55,9 +59,9 @@ namespace ZusiZugvorbereiter.SystemMenu
         // The separator is placed at zero-based index Position - 1, so a Position of 1 puts it at
         // the top of the menu.
         if (entry.Position > 0)
-          NativeMethods.InsertMenu(sys_menu, entry.Position - 1, CustomSystemMenu.MF_SEPARATOR, 0, string.Empty);
+          NativeMethods.InsertMenu(sys_menu, entry.Position - 1, CustomSystemMenu.MF_SEPARATOR | CustomSystemMenu.MF_BYPOSITION, 0, string.Empty);
 
-        NativeMethods.InsertMenu(sys_menu, pos + 1, entry.Flags | CustomSystemMenu.MF_STRING, entry.ID, entry.Header);
+        NativeMethods.InsertMenu(sys_menu, pos + 1, entry.Flags | CustomSystemMenu.MF_STRING | CustomSystemMenu.MF_BYPOSITION, entry.ID, entry.Header);
         pos += 2;
       }
     }

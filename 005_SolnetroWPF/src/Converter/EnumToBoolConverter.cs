@@ -40,8 +40,9 @@ namespace Solnetro.WPF.Converter
                 return DependencyProperty.UnsetValue;
             }
 
-            // Returns the parameter enum value for true and false alike.
-            return Enum.Parse(targetType, paramString);
+            // Only a checked option writes its enum value back; an unchecked one leaves the source
+            // as the newly checked option set it.
+            return (bool)value ? Enum.Parse(targetType, paramString) : Binding.DoNothing;
         }
         #endregion
     }

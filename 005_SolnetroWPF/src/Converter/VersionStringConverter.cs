@@ -141,13 +141,13 @@ namespace Solnetro.WPF.Converter
             => (string)_vsc.Convert(v, typeof(string), format, CultureInfo.CurrentCulture);
 
         /// <summary>
-        /// Converts the .net Version to a ulong.
+        /// Converts the .net Version to a ulong. A Build or Revision left out (-1) counts as 0.
         /// </summary>
         /// <param name="v">Version to convert.</param>
         /// <returns>ulong representation of version.</returns>
         public static ulong ToULong(this Version v) => ((ulong)v.Major    & 0xFFFFUL) << 48
                                                      | ((ulong)v.Minor    & 0xFFFFUL) << 32
-                                                     | ((ulong)v.Build    & 0xFFFFUL) << 16
-                                                     | ((ulong)v.Revision & 0xFFFFUL);
+                                                     | ((ulong)Math.Max(v.Build, 0)    & 0xFFFFUL) << 16
+                                                     | ((ulong)Math.Max(v.Revision, 0) & 0xFFFFUL);
     }
 }

@@ -146,7 +146,8 @@ namespace Solnetro.WPF.MathEx
         public static bool IsNullVector(this Vector3D v) => v.X == 0 && v.Y == 0 && v.Z  == 0;
 
         /// <summary>
-        /// Calculates the three-dimensional rotation matrix.
+        /// Calculates the three-dimensional rotation matrix. WPF multiplies a point as a row vector
+        /// from the left, so the matrix turns it the same way as <see cref="Rotate(Point3D, Axis, double)"/>.
         /// </summary>
         /// <returns>The calculated Rotation matrix.</returns>
         public static Matrix3D RotationMatrix(Axis axis, double phi)
@@ -156,9 +157,9 @@ namespace Solnetro.WPF.MathEx
 
             switch (axis)
             {
-                case Axis.X: return new Matrix3D(1.0, 0.0, 0.0, 0.0, 0.0, cos, -sin, 0.0, 0.0, sin, cos, 0.0, 0.0, 0.0, 0.0, 1.0);
-                case Axis.Y: return new Matrix3D(cos, 0.0, sin, 0.0, 0.0, 1.0, 0.0, 0.0, -sin, 0.0, cos, 0.0, 0.0, 0.0, 0.0, 1.0);
-                case Axis.Z: return new Matrix3D(cos, -sin, 0.0, 0.0, sin, cos, 0.0, 0.0, 0.0, 0.0, 1.0, 0.0, 0.0, 0.0, 0.0, 1.0);
+                case Axis.X: return new Matrix3D(1.0, 0.0, 0.0, 0.0, 0.0, cos, sin, 0.0, 0.0, -sin, cos, 0.0, 0.0, 0.0, 0.0, 1.0);
+                case Axis.Y: return new Matrix3D(cos, 0.0, -sin, 0.0, 0.0, 1.0, 0.0, 0.0, sin, 0.0, cos, 0.0, 0.0, 0.0, 0.0, 1.0);
+                case Axis.Z: return new Matrix3D(cos, sin, 0.0, 0.0, -sin, cos, 0.0, 0.0, 0.0, 0.0, 1.0, 0.0, 0.0, 0.0, 0.0, 1.0);
             }
 
             // Undefined axis values give no rotation here, while Rotate throws for them.

@@ -109,7 +109,7 @@ namespace Solnetro.WPF.Network
             _sender = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
             _sender.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 1);
             // A time to live of 1 keeps the beacon on the local network segment.
-            _sender.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.IpTimeToLive, 1);
+            _sender.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.IpTimeToLive, 1);
 
             // The constructors do not check the datagram for null or empty, unlike the property
             // setters.

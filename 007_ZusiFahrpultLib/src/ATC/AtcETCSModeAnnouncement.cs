@@ -7,21 +7,21 @@ namespace ZusiFahrpultLib.ATC
     /// </summary>
     public class AtcETCSModeAnnouncement : ZusiRemoteObject
     {
-        private ETCSLevel _level;
+        private ETCSMode _mode;
         /// <summary>
         /// Empfangene ETCS-Betriebsart
         /// </summary>
-        public ETCSLevel Level
+        public ETCSMode Mode
         {
-            get => _level;
+            get => _mode;
             private set
             {
                 // Notification fires only when the stored value differs, so an unchanged
                 // announcement leaves the display untouched.
-                if (_level != value)
+                if (_mode != value)
                 {
-                    _level = value;
-                    OnPropertyChanged(nameof(Level));
+                    _mode = value;
+                    OnPropertyChanged(nameof(Mode));
                 }
             }
         }
@@ -75,7 +75,7 @@ namespace ZusiFahrpultLib.ATC
                             // ID 1 is read as 16 bits and ID 2 as 8 bits. Other IDs are dropped
                             // without error.
                             case 1:
-                                Level = (ETCSLevel)ca.GetValue<ushort>();
+                                Mode = (ETCSMode)ca.GetValue<ushort>();
                                 break;
                             case 2:
                                 Acknowledge = (ETCSAcknowledgeState)ca.GetValue<byte>();

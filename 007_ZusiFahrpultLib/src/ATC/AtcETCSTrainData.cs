@@ -115,7 +115,8 @@ namespace ZusiFahrpultLib.ATC
 		}
 
 		/// <summary>
-		/// This wraps one train data node as the only received item, for use as an Update source.
+		/// This wraps one train data node, whose attributes become the received items, for use as an
+		/// Update source.
 		/// </summary>
 		internal AtcETCSTrainData(ZusiRemoteControlNode node) : base(new IZusiRemoteControlItem[] {node})
 		{

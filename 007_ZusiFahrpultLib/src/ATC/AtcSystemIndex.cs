@@ -52,12 +52,10 @@ namespace ZusiFahrpultLib.ATC
                         switch (commonAttribute.ID)
                         {
                             case 1:
-                                // Writes the backing fields rather than the setters, so this
-                                // update raises no PropertyChanged.
-                                _index = commonAttribute.GetValue<ushort>();
+                                Index = commonAttribute.GetValue<ushort>();
                                 break;
                             case 5:
-                                _name = commonAttribute.GetValue<string>();
+                                Name = commonAttribute.GetValue<string>();
                                 break;
                         }
                     }

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Text;
 using Solnetro;
+using ZusiFahrpultLib.ZusiRemote;
 
 namespace ZusiFahrpultLib.Miscellaneous
 {
@@ -20,7 +21,7 @@ namespace ZusiFahrpultLib.Miscellaneous
       {
         if (len == 0) // "new node" token
         {
-          if (!br.TryReadInt16(out var id))
+          if (!br.TryReadInt16(out var id) || level >= ZusiRemoteParser.MAX_LEVEL)
             return false;
 
           id.Dump(writer, indent);

@@ -21,12 +21,12 @@ namespace ZusiFahrpultLib.Miscellaneous
         sb.Append('-', 4);
         sb.Append(' ');
         sb.Append(caption);
-        // Pads the caption line out to 40 dashes. A caption too long to fit is written without any
-        // padding.
-        if (43 - sb.Length > 0)
+        // Pads the caption line out to 40 characters. A caption too long to fit is written without
+        // any padding.
+        if (40 - sb.Length > 1)
         {
           sb.Append(' ');
-          sb.Append('-', 40 - sb.Length - 1);
+          sb.Append('-', 40 - sb.Length);
         }
       }
       else

@@ -164,8 +164,11 @@ namespace ZusiFahrpultLib.ZusiRemote
 
     protected override void WriteValue(BinaryWriter bw)
     {
-      // Both branches produce Windows-1252 bytes. The second goes through a UTF-8 round trip
-      // first, which gives the same result.
+      // A null value is written as no bytes, as its size of 0 says. Both branches produce
+      // Windows-1252 bytes. The second goes through a UTF-8 round trip first, which gives the
+      // same result.
+      if (Value == null)
+        return;
       if (_isCP1252)
         bw.Write(Utils.Encoding1252.GetBytes(Value));
       else

@@ -1,6 +1,7 @@
 using Solnetro;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 
@@ -53,9 +54,9 @@ namespace ZusiFahrpultLib.ZusiRemote
             List<int> temp = new List<int>();
             foreach (var b in uid.Split('.'))
             {
-                // Each segment is read as a decimal int, so an empty segment, as in "1..2",
-                // throws.
-                if(!int.TryParse(b, out var i))
+                // Each segment is read as a hexadecimal int, as ToString writes it, so an empty
+                // segment, as in "1..2", throws.
+                if(!int.TryParse(b, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out var i))
                     throw new ArgumentException("invalid value '" + uid + "'");
                 temp.Add(i);
             }
@@ -74,11 +75,10 @@ namespace ZusiFahrpultLib.ZusiRemote
             var valid = Math.Min(_idPath.Length, ids.Length);
 
             // The path is stored reversed, so the first given id sits at the top of the stack;
-            // e.g. (2, 10) is stored as [10, 2] and printed "2.A". The reversal is done on the
-            // passed array itself.
-            Array.Reverse(ids);
-
+            // e.g. (2, 10) is stored as [10, 2] and printed "2.A".
             Array.Copy(ids, 0, _idPath, 0, valid);
+
+            Array.Reverse(_idPath, 0, valid);
 
             _position = valid;
         }
@@ -108,17 +108,17 @@ namespace ZusiFahrpultLib.ZusiRemote
         /// <inheritdoc />
         public bool Equals(ZusiRemoteID other)
         {
-            // Two IDs count as equal whenever their CRC32 values match.
-            return !(other is null) && (ReferenceEquals(this, other) || GetHashCode() == other.GetHashCode());
+            // The CRC32 values are compared first; only matching ones have their paths compared.
+            return !(other is null) && (ReferenceEquals(this, other) || GetHashCode() == other.GetHashCode()
+                && _idPath.AsSpan(0, _position).SequenceEqual(other._idPath.AsSpan(0, other._position)));
         }
 
         /// <summary>
-        /// Gets referential equality by calculated shortcut hashes.
+        /// Gets equality by calculated shortcut hashes and the paths; only IDs can be equal.
         /// </summary>
         public override bool Equals(object obj)
         {
-            // Here == compares references, because obj is typed object.
-            return obj != null && (this == obj || GetHashCode() == obj.GetHashCode());
+            return obj is ZusiRemoteID other && Equals(other);
         }
 
         /// <summary>

@@ -17,6 +17,12 @@ namespace ZusiFahrpultLib.ZusiRemote
 
     private long _dataSizeTotal = 0;
 
+    /// <summary>
+    /// Deepest node nesting a message may have. Deeper data is refused before the recursion of
+    /// <see cref="TryParse(BinaryReader, uint)"/> can overflow the stack.
+    /// </summary>
+    internal const uint MAX_LEVEL = 64;
+
     public static ZusiRemoteParser Load(string filename)
     {
       return File.Exists(filename) ?
@@ -90,11 +96,11 @@ namespace ZusiFahrpultLib.ZusiRemote
       }
       else
       {
-        // If the buffer grows to 1 MiB without producing a valid message, it is discarded so it
-        // cannot grow without limit.
-        if (_dataStream.Capacity >= (1 << 20))
+        // If the buffered data grow to 1 MiB without producing a valid message, they are discarded
+        // so they cannot grow without limit.
+        if (_dataSizeTotal >= (1 << 20))
         {
-          _log.WarnFormat("input stream capacity has reached the paint threshold of {0} MB", (1 << 20) >> 20);
+          _log.WarnFormat("input stream data have reached the paint threshold of {0} MB", (1 << 20) >> 20);
           _dataStream.Reset();
           _dataSizeTotal = 0;
         }
@@ -155,8 +161,8 @@ namespace ZusiFahrpultLib.ZusiRemote
     protected override void Dispose(bool disposing) { if (disposing) _dataStream.Dispose(); }
 
     /// <summary>
-    /// A top-level message has to begin with a node. An attribute found first at level 0 makes the
-    /// data invalid.
+    /// A top-level message has to begin with a node. An attribute or an end marker found first at
+    /// level 0 makes the data invalid.
     /// </summary>
     public bool TryParse(BinaryReader br, uint level)
     {
@@ -172,7 +178,7 @@ namespace ZusiFahrpultLib.ZusiRemote
           if (level == 0 && !hasTakenAFirstValidTokenSet)
             hasTakenAFirstValidTokenSet = true;
 
-          if (!br.TryReadInt16(out var id) || id < 0)
+          if (!br.TryReadInt16(out var id) || id < 0 || level >= MAX_LEVEL)
             return false;
 
           if (!TryParse(br, level + 1))
@@ -202,7 +208,7 @@ namespace ZusiFahrpultLib.ZusiRemote
         }
       }
 
-      return true;
+      return level > 0 || hasTakenAFirstValidTokenSet;
     }
   }
 }

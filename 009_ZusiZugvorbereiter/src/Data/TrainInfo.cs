@@ -1028,7 +1028,7 @@ namespace ZusiZugvorbereiter.Data
           if(kbs.Contains("h") || kbs.Contains("z") || kbs.Contains("ee"))
             _codeLetterHZ = _codeLetterHZEE = true;
           if(kbs.Contains("n") || kbs.Contains("y"))
-            _codeLetterNY = true;
+            CodeLetterNY = true;
           if(vi.HasTB0Only)
             _tb0 = true;
           if(kbs.Contains("a"))

@@ -152,15 +152,15 @@ namespace ZusiZugvorbereiter.Dialogs
                     catch
                     {
                         IPHostEntry hostEntry = Dns.GetHostEntry(host);
-                        // Only IPv4 results are kept, because the socket below is created for
-                        // InterNetwork.
+                        // Only IPv4 results of a name lookup are kept; the socket below is created
+                        // for the family of the chosen address.
                         var addresses = hostEntry.AddressList.Where(a => a.AddressFamily == AddressFamily.InterNetwork);
                         if (!addresses.Any())
                             throw new ArgumentException("Der angegebene Hostname '" + host + "' kann nicht aufgelöst werden.");
                         endPoint = new IPEndPoint(addresses.ElementAt(0), port);
                     }
 
-                    socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                    socket = new Socket(endPoint.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
                     socket.Connect(endPoint);
                     // These properties belong to the UI thread. Setting them from the pool thread
                     // would throw, so the update is marshalled through the dispatcher.

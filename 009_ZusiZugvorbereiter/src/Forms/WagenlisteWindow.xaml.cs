@@ -92,11 +92,15 @@ namespace ZusiZugvorbereiter.Forms
                     PdfRenderer renderer = new PdfRenderer(pf, "Wagenliste", fn);
 
                     EventHandler layoutUpdated = null;
+                    DispatcherOperation pending = null;
 
                     // DataBind priority lets bindings of the newly shown page settle before it is
-                    // captured.
-                    layoutUpdated = (sender, e) => Dispatcher.BeginInvoke(DispatcherPriority.DataBind, new Action(() =>
+                    // captured. Only one capture is queued at a time: layout passes before it has
+                    // run queue no other, so no page is captured twice or skipped and none runs
+                    // after the last page.
+                    layoutUpdated = (sender, e) => pending ??= Dispatcher.BeginInvoke(DispatcherPriority.DataBind, new Action(() =>
                     {
+                        pending = null;
                         // Renders at twice the size and 192 dpi, double the WPF 96 dpi, for
                         // sharper output. For example, a 500×700 form becomes 1000×1400 pixels.
                         renderer?.AddVisual(fe, (int)fe.Width * 2, (int)fe.Height * 2, 192, 192);
