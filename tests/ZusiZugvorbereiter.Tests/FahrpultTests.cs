@@ -42,10 +42,7 @@ namespace ZusiZugvorbereiter.Tests
             ftd.AddChild(Node((int)ZFtdID.StatusTueren, Text(1, "TB0"), Attr(2, (byte)StatusTuer.Offen)));
             ftd.AddChild(Node((int)ZFtdID.StatusSifa, Text(1, "Sifa 86"), Attr(2, (byte)1), Attr(3, (byte)StatusSifaHupe.Warnung)));
             ftd.AddChild(Node((int)ZFtdID.StatusNotbremssystem, Text(1, "NBÜ 2004"), Attr(2, (byte)StatusNotbremssystem.NBUEbereit)));
-            using var parser = new ZusiRemoteParser();
-            byte[] data = Bytes(msg);
-            parser.Append(data, 0, data.Length);
-            var values = new FtdData(ParseAll(parser).Single()).Values.ToDictionary(v => v.ID, v => v.Value);
+            var values = new FtdData(Received(msg)).Values.ToDictionary(v => v.ID, v => v.Value);
 
             var train = new Zugverband();
             train.Update((IUpdateable)values[ZFtdID.StatusZugverband]);
@@ -76,11 +73,8 @@ namespace ZusiZugvorbereiter.Tests
             var wagons = Enumerable.Repeat(Vehicle(@"RollingStock\Test\Wagen.fzg", "Eanos", 25000f, 15.7f, 4, (BrakeSetting.G, 40000f, true)), 5)
                 .Prepend(Vehicle(@"RollingStock\Test\Wagen.fzg", "Shimmns", 25000f, 12f, 4, (BrakeSetting.P, 50000f, true)))
                 .Prepend(Vehicle(@"RollingStock\Test\Lok.fzg", "185", 84000f, 18.9f, 4, (BrakeSetting.P, 65000f, true)));
-            using var parser = new ZusiRemoteParser();
-            byte[] data = Bytes(Zugverband(0, wagons.ToArray()));
-            parser.Append(data, 0, data.Length);
             var train = new Zugverband();
-            train.Update((IUpdateable)new FtdData(ParseAll(parser).Single()).Values.Single().Value);
+            train.Update(Train(0, wagons.ToArray()));
             // 2 of 7 in P
             Assert.Equal(BrakeSetting.G, train.EffectiveBrakeSetting);
         }
@@ -90,14 +84,11 @@ namespace ZusiZugvorbereiter.Tests
         {
             var msg = Node(2, Node(0x0A, Node((int)ZFtdID.StatusZugbeeinflussung, Text(1, "ETCS"),
                 Node(5, Node(5, Attr(1, (ushort)3), Text(5, "PZB 90")), Node(7, Attr(1, (ushort)ETCSMode.SR), Attr(2, (byte)1))))));
-            using var parser = new ZusiRemoteParser();
-            byte[] data = Bytes(msg);
-            parser.Append(data, 0, data.Length);
             var atc = new AtcETCS();
             var running = (AtcETCSRunningData)atc.RunningData;
             var changed = new List<string>();
             running.STMInfo.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
-            atc.Update((IUpdateable)new FtdData(ParseAll(parser).Single()).Values.Single().Value);
+            atc.Update((IUpdateable)new FtdData(Received(msg)).Values.Single().Value);
             Assert.Equal(ETCSMode.SR, running.ModeAnnouncement.Mode);
             Assert.Equal(((ushort)3, "PZB 90"), (running.STMInfo.Index, running.STMInfo.Name));
             Assert.Equal(new[] { "Index", "Name" }, changed);
@@ -106,10 +97,7 @@ namespace ZusiZugvorbereiter.Tests
         [Fact]
         public void ProgDataGivesTrainNumberAndTimetable()
         {
-            using var parser = new ZusiRemoteParser();
-            byte[] data = Bytes(ProgData("4711_2", @"<Zusi><Buchfahrplan Gattung=""RE"" Nummer=""4711"" Bremsh=""120"" /></Zusi>"));
-            parser.Append(data, 0, data.Length);
-            var values = new ProgData(ParseAll(parser).Single()).Values.ToList();
+            var values = new ProgData(Received(ProgData("4711_2", @"<Zusi><Buchfahrplan Gattung=""RE"" Nummer=""4711"" Bremsh=""120"" /></Zusi>"))).Values.ToList();
             Assert.Equal("4711_2", values.Single(v => v.ID == ZProgID.Zugnummer).Value);
             var bfp = (Buchfahrplan)values.Single(v => v.ID == ZProgID.Buchfahrplan).Value;
             Assert.Equal(("RE", "4711", 120), (bfp.Gattung, bfp.Number, bfp.BremsH));
@@ -118,10 +106,7 @@ namespace ZusiZugvorbereiter.Tests
         [Fact]
         public void StringAttributeWithoutValueIsSentEmpty()
         {
-            using var parser = new ZusiRemoteParser();
-            byte[] data = Bytes(Node(2, Node(0x0C, new ZusiRemoteControlAttributeString(2))));
-            parser.Append(data, 0, data.Length);
-            Assert.Equal("", new ProgData(ParseAll(parser).Single()).Values.Single().Value);
+            Assert.Equal("", new ProgData(Received(Node(2, Node(0x0C, new ZusiRemoteControlAttributeString(2))))).Values.Single().Value);
         }
 
         [Fact]
@@ -132,10 +117,7 @@ namespace ZusiZugvorbereiter.Tests
         public void OperationGivesKeyboardCommand()
         {
             var sent = new KeyboardCommand(KbdAssignment.Fahrschalter, KbdAction.Absolute, 3, 0.5f, KbdCommand.FahrschalterAufDown);
-            using var parser = new ZusiRemoteParser();
-            byte[] data = Bytes(Node(2, Node(0x0B, sent.ToNode())));
-            parser.Append(data, 0, data.Length);
-            var cmd = (KeyboardCommand)new Operation(ParseAll(parser).Single()).Operations.Single();
+            var cmd = (KeyboardCommand)new Operation(Received(Node(2, Node(0x0B, sent.ToNode())))).Operations.Single();
             Assert.Equal((KbdAssignment.Fahrschalter, KbdCommand.FahrschalterAufDown, KbdAction.Absolute, (short)3, 0.5f),
                 (cmd.Assignment, cmd.Command, cmd.Action, cmd.Position, cmd.Value));
         }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using ZusiFahrpultLib;
 using ZusiFahrpultLib.ZusiRemote;
@@ -48,6 +49,19 @@ namespace ZusiZugvorbereiter.Tests
                 parser.EndParse(true);
             }
         }
+
+        /// <summary>The one message that the bytes of the given one give, through the parser's own path.</summary>
+        public static ZusiRemoteControlNode Received(ZusiRemoteControlNode message)
+        {
+            using var parser = new ZusiRemoteParser();
+            byte[] data = Bytes(message);
+            parser.Append(data, 0, data.Length);
+            return ParseAll(parser).Single();
+        }
+
+        /// <summary>The Zugverband as ZusiFahrpultLib reads it from an FTD message.</summary>
+        public static Zugverband Train(byte trainType, params ZusiRemoteControlNode[] vehicles) =>
+            (Zugverband)new FtdData(Received(Zugverband(trainType, vehicles))).Values.Single(v => v.ID == ZFtdID.StatusZugverband).Value;
 
         /// <summary>A vehicle node of Status Zugverband.</summary>
         public static ZusiRemoteControlNode Vehicle(string file, string gattung, float mass, float length, ushort axles, params (BrakeSetting setting, float weight, bool effective)[] brakes)

@@ -13,15 +13,6 @@ namespace ZusiZugvorbereiter.Tests
     {
         const string Lok = @"RollingStock\Test\Lok.fzg", Wagen = @"RollingStock\Test\Wagen.fzg", Gueterwagen = @"RollingStock\Test\Gueterwagen.fzg";
 
-        /// <summary>The Zugverband as ZusiFahrpultLib reads it from an FTD message.</summary>
-        static Zugverband Train(byte trainType, params ZusiRemoteControlNode[] vehicles)
-        {
-            var parser = new ZusiRemoteParser();
-            byte[] data = Bytes(Zugverband(trainType, vehicles));
-            parser.Append(data, 0, data.Length);
-            return (Zugverband)new FtdData(ParseAll(parser).Single()).Values.Single(v => v.ID == ZFtdID.StatusZugverband).Value;
-        }
-
         static Buchfahrplan Timetable(string attributes)
         {
             var file = new BuchfahrplanDatei(null);
