@@ -11,12 +11,12 @@ namespace Solnetro.WPF.MathEx
         private const float _r2df = (float)_r2d;
 
         /// <summary>
-        /// Golden ratio is about 1.618, so __a is about 0.618.
+        /// Golden ratio is about 1.618, so _goldenRatioConjugate is about 0.618.
         /// </summary>
         private static readonly double _goldenRatio = (1 + Math.Sqrt(5)) * 0.5;
         public static double GoldenRatio => _goldenRatio;
 
-        private static readonly double __a = GoldenRatio - 1;
+        private static readonly double _goldenRatioConjugate = GoldenRatio - 1;
 
         /// <summary>
         /// Rotates counterclockwise about the origin by arc in radians.
@@ -43,7 +43,7 @@ namespace Solnetro.WPF.MathEx
         public static double SectioAurea(double value, out double b)
         {
             // For value 100, a is about 61.8 and b about 38.2.
-            double a = value * __a;
+            double a = value * _goldenRatioConjugate;
             b = value - a;
             return a;
         }
