@@ -91,8 +91,7 @@ namespace Solnetro.ControlsKit
                 {
                     Items.RemoveAt(Items.Count - 1);
                 }
-                string shortenedPath;
-                bool withToolTip = ShortenPath(value, 64, out shortenedPath);
+                bool withToolTip = ShortenPath(value, 64, out _);
                 mi = new MenuItem
                 {
                     Command = _cmdOpenMRU,
@@ -156,11 +155,11 @@ namespace Solnetro.ControlsKit
             return Math.Max(1, (int)baseValue);
         }
 
-        private MenuItem FindItem(string predicate)
+        private MenuItem FindItem(string path)
         {
             foreach (MenuItem mi in Items)
             {
-                if (string.Compare(mi.CommandParameter as string, predicate, true) == 0)
+                if (string.Compare(mi.CommandParameter as string, path, true) == 0)
                 {
                     return mi;
                 }
