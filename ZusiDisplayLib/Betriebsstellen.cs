@@ -60,7 +60,7 @@ namespace ZusiDisplayLib
             /// This overload makes no duplicate checks. Dictionary.Add throws on an exact-case
             /// duplicate name.
             /// </summary>
-            public void Add(string name, Betriebsstelle bst)
+            public new void Add(string name, Betriebsstelle bst)
             {
                 base.Add(name, bst);
                 Dirty = true;
@@ -70,7 +70,7 @@ namespace ZusiDisplayLib
             /// With ignoreCase the keys are scanned one by one. Otherwise the dictionary's own
             /// case-sensitive lookup is used.
             /// </summary>
-            public new bool ContainsKey(string key, bool ignoreCase)
+            public bool ContainsKey(string key, bool ignoreCase)
             {
                 if (ignoreCase)
                     return Keys.Contains(key, new CaseInsensitiveStringEqualityComparer());

@@ -49,7 +49,7 @@ namespace ZusiDisplayLib
         /// <summary>
         /// Built from the current values, not from Raw.
         /// </summary>
-        public override string ToString() => PathHelper.Explode(_values.ToArray(), string.Format("{0}", _delimiter));
+        public override string ToString() => PathHelper.Explode(_values.ToArray(), _delimiter.ToString());
         /// <summary>
         /// Converting a null MultiValueString throws, because ToString is called on it.
         /// </summary>

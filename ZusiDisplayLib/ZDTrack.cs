@@ -60,7 +60,7 @@ namespace ZusiDisplayLib
         }
         #endregion ZusiObject
 
-        private bool GetIsNeeded() => _trains.Cast<ZDTrains>().Where(t => t.IsNeeded).Any();
+        private bool GetIsNeeded() => _trains.Where(t => t.IsNeeded).Any();
     
         static readonly private string[] _knownElems = { "Trains", "Station" };
     }

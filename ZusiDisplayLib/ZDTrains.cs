@@ -95,7 +95,7 @@ namespace ZusiDisplayLib
         /// a ZDTrains is (only) needed if any train entry in "Trains" is marked as needed
         /// as this entry is mandatory.
         /// </summary>
-        private bool GetIsNeeded() => _trains.Cast<ZDTrain>().Where(t=>t.IsNeeded).Any();
+        private bool GetIsNeeded() => _trains.Where(t=>t.IsNeeded).Any();
 
         #endregion ZusiObject
 
