@@ -4,7 +4,7 @@ using System.Linq;
 using ZusiFahrpultLib.ZusiRemote;
 using ZusiKlassenLib.Vehicle;
 
-using Bremsbauard = ZusiKlassenLib.Vehicle.Bremsbauart;
+using Bremsbauart = ZusiKlassenLib.Vehicle.Bremsbauart;
 
 namespace ZusiFahrpultLib
 {
@@ -164,7 +164,7 @@ namespace ZusiFahrpultLib
                                 break;
 
                             case 0x14:
-                                BrakeModel = (Bremsbauard)attr.GetValue<byte>();
+                                BrakeModel = (Bremsbauart)attr.GetValue<byte>();
                                 break;
 
                             case 0x15:
@@ -254,7 +254,7 @@ namespace ZusiFahrpultLib
         /// <summary>
         /// Aktive Bremssteuerung.
         /// </summary>
-        public Bremsbauard BrakeModel
+        public Bremsbauart BrakeModel
         {
             get => _brakeModel;
             private set
@@ -767,7 +767,7 @@ namespace ZusiFahrpultLib
             new ObservableCollection<string>();
 
         private BatteryMainSwitch _batteryMainSwitch;
-        private Bremsbauard _brakeModel;
+        private Bremsbauart _brakeModel;
         private string _brakeModelLabel;
         private BrakeSetting _brakePresetting;
         private float _brakeWeight;

@@ -92,7 +92,7 @@ namespace ZusiFahrpultLib.Zusi3
 
         private static ZusiRemoteControlNode Client(ZusiRemoteControlNode child)
         {
-            var node = new ZusiRemoteControlNode(2);
+            var node = new ZusiRemoteControlNode((int)ZusiRemoteClientType.Fahrpult);
             node.AddChild(child);
             return node;
         }

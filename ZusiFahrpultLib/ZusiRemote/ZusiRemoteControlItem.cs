@@ -40,9 +40,9 @@ namespace ZusiFahrpultLib.ZusiRemote
 
     private ZusiRemoteID GetUniqueID()
     {
-      var itemList = new ZusiRemoteID(new int[] { });
-      GetUniqueID(itemList);
-      return itemList;
+      var uniqueID = new ZusiRemoteID(new int[] { });
+      GetUniqueID(uniqueID);
+      return uniqueID;
     }
   }
 }

@@ -130,9 +130,9 @@ namespace ZusiFahrpultLib.ZusiRemote
             {
                 // Only the filled slots are hashed, e.g. two ids give 8 bytes, so unused slots
                 // never affect equality.
-                byte[] xint = new byte[_position * sizeof(int)];
-                Buffer.BlockCopy(_idPath.ToArray(), 0, xint, 0, xint.Length);
-                _hash = CRC.Crc32(xint);
+                byte[] bytes = new byte[_position * sizeof(int)];
+                Buffer.BlockCopy(_idPath, 0, bytes, 0, bytes.Length);
+                _hash = CRC.Crc32(bytes);
             }
             return _hash.Value;
         }
