@@ -26,7 +26,7 @@ namespace ZusiZugvorbereiter.Tests
         public void StartupUriNamesTheCompiledMainWindow()
         {
             string[] pages = Pages(typeof(Data.TrainInfo).Assembly);
-            string app = pages.Single(p => p.EndsWith("/app.baml"));
+            string app = pages.Single(p => Path.GetFileName(p) == "app.baml");
             string startup = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "App.xaml")).Root.Attribute("StartupUri").Value;
 
             // WPF resolves the relative StartupUri against App.xaml's own address
