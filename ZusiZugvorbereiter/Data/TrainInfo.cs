@@ -816,8 +816,8 @@ namespace ZusiZugvorbereiter.Data
       BremsstellungZug = _train.EffectiveBrakeSetting;
       // These queries are lazy and run again on each use against _vehicles, so they must be
       // enumerated before the summary rows are added at the end.
-      var wagons = _vehicles.Cast<IVehicleInfo>().Where(vi => !(vi is LocoInfo));
-      var locos = _vehicles.Cast<IVehicleInfo>().Where(vi => vi is LocoInfo);
+      var wagons = _vehicles.Where(vi => !(vi is LocoInfo));
+      var locos = _vehicles.Where(vi => vi is LocoInfo);
       _weights[Waggons] = sumIntero.WeightTotal = wagons.Sum(w => w.WeightTotal);
       _weights[Loco] = locos.Sum(l => l.WeightTotal);
       _weights[Train] = _weights[Waggons] + _weights[Loco];
@@ -856,9 +856,8 @@ namespace ZusiZugvorbereiter.Data
         }
         else
         {
-          // Indices 4 and 3 are the same slots as BrakeWeight_G and BrakeWeight_P.
-          sumIntero.BrakeWeights[BrakeWeight_G] = wagons.Sum(w => w.BrakeWeights[4]);
-          sumIntero.BrakeWeights[BrakeWeight_P] = wagons.Sum(w => w.BrakeWeights[3]);
+          sumIntero.BrakeWeights[BrakeWeight_G] = wagons.Sum(w => w.BrakeWeights[BrakeWeight_G]);
+          sumIntero.BrakeWeights[BrakeWeight_P] = wagons.Sum(w => w.BrakeWeights[BrakeWeight_P]);
           var waggonsBv = sumIntero.BrakeWeights[BrakeWeight_G] + sumIntero.BrakeWeights[BrakeWeight_P];
           if(_lengths[Waggons] <= 700)
           {
@@ -972,10 +971,10 @@ namespace ZusiZugvorbereiter.Data
       // Train brake weight is always wagons plus locos after the branch above; the freight
       // low-percentage step below recomputes it again after its own deductions.
       _brakeWeights[Train] = _brakeWeights[Waggons] + _brakeWeights[Loco];
-      sumIntero.CountLoadedAxles = _vehicles.Cast<IVehicleInfo>().Where(vi => !(vi is LocoInfo)).Select(vi => vi.CountLoadedAxles).Sum();
-      sumIntero.CountEmptyAxles = _vehicles.Cast<IVehicleInfo>().Where(vi => !(vi is LocoInfo)).Select(vi => vi.CountEmptyAxles).Sum();
+      sumIntero.CountLoadedAxles = _vehicles.Where(vi => !(vi is LocoInfo)).Select(vi => vi.CountLoadedAxles).Sum();
+      sumIntero.CountEmptyAxles = _vehicles.Where(vi => !(vi is LocoInfo)).Select(vi => vi.CountEmptyAxles).Sum();
       _axles[Waggons] = sumIntero.CountLoadedAxles + sumIntero.CountEmptyAxles;
-      _axles[Loco] = _vehicles.Cast<IVehicleInfo>().Where(vi => vi is LocoInfo).Select(vi => vi.CountLoadedAxles + vi.CountEmptyAxles).Sum();
+      _axles[Loco] = _vehicles.Where(vi => vi is LocoInfo).Select(vi => vi.CountLoadedAxles + vi.CountEmptyAxles).Sum();
       _axles[Train] = _axles[Waggons] + _axles[Loco];
       // Integer division truncates: 25 wagon axles give 22 required braked axles.
       RequiredBrakedAxles = _axles[Waggons] * 9 / 10;
@@ -1010,12 +1009,12 @@ namespace ZusiZugvorbereiter.Data
         BremsH = _weights[Train] != 0 ? (int)Math.Floor(_brakeWeights[Train] * 100 / _weights[Train]) : 0;
       }
 
-      _brakedAxles[Waggons] = _vehicles.Cast<IVehicleInfo>().Where(vi => !(vi is LocoInfo)).Select(vi => vi.CountBrakedAxles).Sum();
-      _brakedAxles[Loco] = _vehicles.Cast<IVehicleInfo>().Where(vi => vi is LocoInfo).Select(vi => vi.CountBrakedAxles).Sum();
+      _brakedAxles[Waggons] = _vehicles.Where(vi => !(vi is LocoInfo)).Select(vi => vi.CountBrakedAxles).Sum();
+      _brakedAxles[Loco] = _vehicles.Where(vi => vi is LocoInfo).Select(vi => vi.CountBrakedAxles).Sum();
       _brakedAxles[Train] = _brakedAxles[Waggons] + _brakedAxles[Loco];
       // NBÜ counts as active only if every vehicle has it; with no vehicles the condition holds as
       // 0 equals 0. The fields are set directly, so no change notification is raised for them.
-      _nbueActive = _vehicles.Cast<IVehicleInfo>().Where(vi => vi.HasNBUe).Count() == _vehicles.Count;
+      _nbueActive = _vehicles.Where(vi => vi.HasNBUe).Count() == _vehicles.Count;
       _nbue = _nbueActive;
       // The letter flags other than NY and the TB0 flag are written to their fields, bypassing the
       // setters, so bindings are not notified of those changes.
@@ -1035,7 +1034,7 @@ namespace ZusiZugvorbereiter.Data
             _codeLetterA = true;
         }
       for(var i = 0; i < 2; i++)
-        sumIntero.Seats[i] = _vehicles.Cast<IVehicleInfo>().Where(vi => !(vi is LocoInfo)).Select(vi => vi.Seats[i]).Sum();
+        sumIntero.Seats[i] = _vehicles.Where(vi => !(vi is LocoInfo)).Select(vi => vi.Seats[i]).Sum();
       // The sum row, and the reduction row when one applies, are appended to Vehicles after all
       // counts are taken, so they are never part of the totals. They count as wagons for Wagons
       // and CountWagons, though.
@@ -1043,7 +1042,7 @@ namespace ZusiZugvorbereiter.Data
       if(reductionNeeded)
         _vehicles.Add(reduction);
       _wagons.Clear();
-      foreach(var w in _vehicles.Cast<IVehicleInfo>().Where(vi => !(vi is LocoInfo)))
+      foreach(var w in _vehicles.Where(vi => !(vi is LocoInfo)))
         _wagons.Add(w);
       CountWagons = _wagons.Count;
       TrainLoaded = true;
