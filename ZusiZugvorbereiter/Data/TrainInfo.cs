@@ -810,7 +810,7 @@ namespace ZusiZugvorbereiter.Data
       NumberOfLastVehicle = _vehicles.LastOrDefault()?.UICNumber;
       _log.Debug("processing vehicles completed");
 
-      var sumIntero = new SumInfo();
+      var sum = new SumInfo();
       reduction = new SumInfo();
       var reductionNeeded = false;
       BremsstellungZug = _train.EffectiveBrakeSetting;
@@ -818,13 +818,13 @@ namespace ZusiZugvorbereiter.Data
       // enumerated before the summary rows are added at the end.
       var wagons = _vehicles.Where(vi => !(vi is LocoInfo));
       var locos = _vehicles.Where(vi => vi is LocoInfo);
-      _weights[Waggons] = sumIntero.WeightTotal = wagons.Sum(w => w.WeightTotal);
+      _weights[Waggons] = sum.WeightTotal = wagons.Sum(w => w.WeightTotal);
       _weights[Loco] = locos.Sum(l => l.WeightTotal);
       _weights[Train] = _weights[Waggons] + _weights[Loco];
       _lengths[Waggons] = (int)Math.Round(wagons.Sum(w => w.LengthAbsolute));
       _lengths[Loco] = (int)Math.Round(locos.Sum(l => l.LengthAbsolute));
       _lengths[Train] = _lengths[Waggons] + _lengths[Loco];
-      sumIntero.Length = _lengths[Waggons];
+      sum.Length = _lengths[Waggons];
       if(_train.TrainType == TrainType.Passenger)
       {
         if(_timeTableBrakeSetting == Bremsstellung.G)
@@ -834,15 +834,15 @@ namespace ZusiZugvorbereiter.Data
           // and locos.
           if(_lengths[Waggons] <= 700)
           {
-            sumIntero.BrakeWeights[BrakeWeight_G] = wagons.Sum(w => w.BrakeWeights[BrakeWeight_G]);
-            sumIntero.BrakeWeights[BrakeWeight_P] = wagons.Sum(w => w.BrakeWeights[BrakeWeight_P]);
-            _brakeWeights[Waggons] = sumIntero.BrakeWeights[BrakeWeight_G] + sumIntero.BrakeWeights[BrakeWeight_P];
+            sum.BrakeWeights[BrakeWeight_G] = wagons.Sum(w => w.BrakeWeights[BrakeWeight_G]);
+            sum.BrakeWeights[BrakeWeight_P] = wagons.Sum(w => w.BrakeWeights[BrakeWeight_P]);
+            _brakeWeights[Waggons] = sum.BrakeWeights[BrakeWeight_G] + sum.BrakeWeights[BrakeWeight_P];
             _brakeWeights[Loco] = locos.Sum(l => l.BrakeWeights[BrakeWeight_G]) + locos.Sum(l => l.AdditionalBrakeWeight);
           }
           else
           {
-            sumIntero.BrakeWeights[BrakeWeight_G] = wagons.Sum(w => w.BrakeWeights[BrakeWeight_G]);
-            _brakeWeights[Waggons] = sumIntero.BrakeWeights[BrakeWeight_G];
+            sum.BrakeWeights[BrakeWeight_G] = wagons.Sum(w => w.BrakeWeights[BrakeWeight_G]);
+            _brakeWeights[Waggons] = sum.BrakeWeights[BrakeWeight_G];
 
             // Lok-Lvz mit Adjustment - ETr 421
             _brakeWeights[Loco] = locos.Sum(l => l.BrakeWeights[BrakeWeight_G]) + locos.Sum(l => l.AdditionalBrakeWeight);
@@ -856,9 +856,9 @@ namespace ZusiZugvorbereiter.Data
         }
         else
         {
-          sumIntero.BrakeWeights[BrakeWeight_G] = wagons.Sum(w => w.BrakeWeights[BrakeWeight_G]);
-          sumIntero.BrakeWeights[BrakeWeight_P] = wagons.Sum(w => w.BrakeWeights[BrakeWeight_P]);
-          var waggonsBv = sumIntero.BrakeWeights[BrakeWeight_G] + sumIntero.BrakeWeights[BrakeWeight_P];
+          sum.BrakeWeights[BrakeWeight_G] = wagons.Sum(w => w.BrakeWeights[BrakeWeight_G]);
+          sum.BrakeWeights[BrakeWeight_P] = wagons.Sum(w => w.BrakeWeights[BrakeWeight_P]);
+          var waggonsBv = sum.BrakeWeights[BrakeWeight_G] + sum.BrakeWeights[BrakeWeight_P];
           if(_lengths[Waggons] <= 700)
           {
             int n;
@@ -878,12 +878,12 @@ namespace ZusiZugvorbereiter.Data
             else
               n = 0;
             var fac = n / 100.0;
-            r = sumIntero.BrakeWeights[BrakeWeight_P] * fac;
+            r = sum.BrakeWeights[BrakeWeight_P] * fac;
             reduction.BrakeWeights[BrakeWeight_P] = r;
             waggonsBv += r;
 
             // ETR 421
-            r = sumIntero.BrakeWeights[BrakeWeight_G] * -25 / 100; // 25% Abzug
+            r = sum.BrakeWeights[BrakeWeight_G] * -25 / 100; // 25% Abzug
             reduction.BrakeWeights[BrakeWeight_G] = r;
             waggonsBv += r;
             _brakeWeights[Waggons] = waggonsBv;
@@ -900,10 +900,10 @@ namespace ZusiZugvorbereiter.Data
           {
             // Above 700 the fixed factors apply: P share minus 19 percent, G share minus 28.75
             // percent; for locos only their G share is reduced.
-            r = sumIntero.BrakeWeights[BrakeWeight_P] * -0.19;
+            r = sum.BrakeWeights[BrakeWeight_P] * -0.19;
             reduction.BrakeWeights[BrakeWeight_P] = r;
             waggonsBv += r;
-            r = sumIntero.BrakeWeights[BrakeWeight_G] * -0.2875;
+            r = sum.BrakeWeights[BrakeWeight_G] * -0.2875;
             reduction.BrakeWeights[BrakeWeight_G] = r;
             waggonsBv += r;
             _brakeWeights[Waggons] = waggonsBv;
@@ -962,7 +962,7 @@ namespace ZusiZugvorbereiter.Data
               return w.BrakeWeights[i] + r;
             });
           _brakeWeights[Waggons] += v;
-          sumIntero.BrakeWeights[i] = v;
+          sum.BrakeWeights[i] = v;
         }
         _brakeWeights[Loco] =
           locos.Sum(l => l.BrakeWeights.Sum()) +
@@ -971,9 +971,9 @@ namespace ZusiZugvorbereiter.Data
       // Train brake weight is always wagons plus locos after the branch above; the freight
       // low-percentage step below recomputes it again after its own deductions.
       _brakeWeights[Train] = _brakeWeights[Waggons] + _brakeWeights[Loco];
-      sumIntero.CountLoadedAxles = _vehicles.Where(vi => !(vi is LocoInfo)).Select(vi => vi.CountLoadedAxles).Sum();
-      sumIntero.CountEmptyAxles = _vehicles.Where(vi => !(vi is LocoInfo)).Select(vi => vi.CountEmptyAxles).Sum();
-      _axles[Waggons] = sumIntero.CountLoadedAxles + sumIntero.CountEmptyAxles;
+      sum.CountLoadedAxles = _vehicles.Where(vi => !(vi is LocoInfo)).Select(vi => vi.CountLoadedAxles).Sum();
+      sum.CountEmptyAxles = _vehicles.Where(vi => !(vi is LocoInfo)).Select(vi => vi.CountEmptyAxles).Sum();
+      _axles[Waggons] = sum.CountLoadedAxles + sum.CountEmptyAxles;
       _axles[Loco] = _vehicles.Where(vi => vi is LocoInfo).Select(vi => vi.CountLoadedAxles + vi.CountEmptyAxles).Sum();
       _axles[Train] = _axles[Waggons] + _axles[Loco];
       // Integer division truncates: 25 wagon axles give 22 required braked axles.
@@ -994,7 +994,7 @@ namespace ZusiZugvorbereiter.Data
           if(wagon.EffectiveBrakeSetting == BrakeSetting.R_Mg)
           {
             wagon.BrakeWeights[BrakeWeight_RMg] -= 8000;
-            sumIntero.BrakeWeights[BrakeWeight_RMg] -= 8000;
+            sum.BrakeWeights[BrakeWeight_RMg] -= 8000;
             _brakeWeights[Waggons] -= 8000;
             reduction.BrakeWeights[BrakeWeight_RMg] -= 8000;
             reductionNeeded = true;
@@ -1034,11 +1034,11 @@ namespace ZusiZugvorbereiter.Data
             _codeLetterA = true;
         }
       for(var i = 0; i < 2; i++)
-        sumIntero.Seats[i] = _vehicles.Where(vi => !(vi is LocoInfo)).Select(vi => vi.Seats[i]).Sum();
+        sum.Seats[i] = _vehicles.Where(vi => !(vi is LocoInfo)).Select(vi => vi.Seats[i]).Sum();
       // The sum row, and the reduction row when one applies, are appended to Vehicles after all
       // counts are taken, so they are never part of the totals. They count as wagons for Wagons
       // and CountWagons, though.
-      _vehicles.Add(sumIntero);
+      _vehicles.Add(sum);
       if(reductionNeeded)
         _vehicles.Add(reduction);
       _wagons.Clear();
