@@ -154,9 +154,9 @@ namespace ZusiZugvorbereiter.Forms
                 default:
                     WpfScreen screen = WpfScreen.GetScreenFrom(this);
                     // 297 mm at 96 dpi is 297 × 96 / 25.4 ≈ 1122.5 pixels.
-                    var cm21 = 297d * screen.Dpi / 25.4; // DIN-A4-heigthin pixels
+                    var a4Height = 297d * screen.Dpi / 25.4; // DIN-A4-heigthin pixels
 
-                    IsSmallScreen = screen.WorkingArea.Height < cm21;
+                    IsSmallScreen = screen.WorkingArea.Height < a4Height;
                     break;
             }
         }
