@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Net;
 using System.Threading.Tasks;
 using System.Linq;
+using ZusiFahrpultLib.Zusi3;
 using ZusiZugvorbereiter.Data;
 
 namespace ZusiZugvorbereiter.Dialogs
@@ -125,7 +126,7 @@ namespace ZusiZugvorbereiter.Dialogs
         {
             // An empty or zero port field leaves ZusiPort at 0, so the test falls back to 1436.
             // Save still stores the raw value, including 0.
-            int port = ZusiPort == 0 ? 1436 : ZusiPort;
+            int port = ZusiPort == 0 ? ZusiService.DefaultPort : ZusiPort;
             // Host and port are read here on the UI thread. Dependency properties may not be read
             // from inside Task.Run.
             string host = this.ZusiHost;
