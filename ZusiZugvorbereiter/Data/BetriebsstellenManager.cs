@@ -20,15 +20,12 @@ public partial class BetriebsstellenManager : NotifyPropertyChangedBase
   {
     if (Instance.Betriebsstellen.Any(b => b.FplName == timetableName))
     {
-      var result = Instance.Betriebsstellen.FirstOrDefault(b => b.FplName == timetableName);
-      return result!;
+      return Instance.Betriebsstellen.FirstOrDefault(b => b.FplName == timetableName);
     }
     else
     {
-      // If even the fallback entry is missing, null is returned despite the null-forgiving
-      // operator.
-      var result = Instance.Betriebsstellen.FirstOrDefault(b => b.FplName == "Trassenplanbahnhof");
-      return result!;
+      // If even the fallback entry is missing, null is returned.
+      return Instance.Betriebsstellen.FirstOrDefault(b => b.FplName == "Trassenplanbahnhof");
     }
   }
 
